@@ -815,7 +815,7 @@ namespace GamingCenter
                 this.g_red_level = MyLightBarDefault.m_nRedLevel;
                 this.g_green_level = MyLightBarDefault.m_nGreenLevel;
                 this.g_blue_level = MyLightBarDefault.m_nBlueLevel;
-                this.g_red_level_dc = MyLightBarDefault.m_nBlueLevel_dc;
+                this.g_red_level_dc = MyLightBarDefault.m_nRedLevel_dc;
                 this.g_green_level_dc = MyLightBarDefault.m_nGreenLevel_dc;
                 this.g_blue_level_dc = MyLightBarDefault.m_nBlueLevel_dc;
                 this.g_WelcomeMode = MyLightBarDefault.m_nWelcomeMode;
