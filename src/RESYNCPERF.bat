@@ -1,0 +1,3 @@
+@echo off
+rem Rebuilds the Windows performance counters that CPUInfo reads.
+lodctr /r
