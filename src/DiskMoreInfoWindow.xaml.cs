@@ -12,7 +12,6 @@ using System.Management;
 using System.ComponentModel;
 using MySettingDLL;
 
-using System.Windows.Interactivity;
 
 namespace GamingCenter
 {

@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Media.Imaging;
 using System.Drawing;
 using Microsoft.Win32;
-using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Windows.Threading;
 using System.Reflection;
 using System.IO.Compression;
