@@ -1008,6 +1008,7 @@ namespace GamingCenter
             RegDisplayFeatureStatus = 0;
             DisplayFeatureDisable();
             SetDisplayStandardMode();
+            ToggleDisplayAdvancedSettingVisibility();
         }
 
         // control gaming mode

@@ -219,7 +219,7 @@ namespace GamingCenter
                 AppName = (string)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter\Customize", "MyAppName", "Gaming Center");
                 Window_Title_BG_400 = (string)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter\Customize", "Window Title 400x40", "windowTitle 400x40.png");
                 Window_Title_BG_500 = (string)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter\Customize", "Window Title 500x40", "windowTitle 500x40.png");
-                BottomName = (string)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter\Customize", "Bottom Name", "bg-bottom.png.png");
+                BottomName = (string)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter\Customize", "Bottom Name", "bg-bottom.png");
                 BackgroundName = (string)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter\Customize", "Background Name", "bg-content.png");
                 category_Background = (string)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter\Customize", "category_Background", "bg-side-bg.png");
                 category_FastSwitch = (string)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter\Customize", "category_FastSwitch", "icon-switch.png");
