@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
-using Microsoft.Win32;
 
 namespace GamingCenter
 {
@@ -30,89 +29,12 @@ namespace GamingCenter
         }
 
         /// <summary>
-        /// Same language choice as the other windows: registry "Language" 0 to 9, anything else
-        /// English; CustomizeTarget picks the variant files.
+        /// The tour takes the main window's language and images, as the dialogs FastSwitchPage
+        /// opens do.
         /// </summary>
         public void SetLanguageDictionary()
         {
-            string languageSelected = "en-US";
-            int showLanguage = 0;
-            try
-            {
-                showLanguage = (int)Utility.RegistrySoftwareKeyRead(RegistryHive.LocalMachine, "\\OEM\\GamingCenter", "Language", 0);
-            }
-            catch
-            {
-            }
-
-            ResourceDictionary ResourceTW = new ResourceDictionary();
-
-            switch (showLanguage)
-            {
-                case 0:
-                    if (MainWindow.instance.CustomizeTarget == 9)
-                        ResourceTW.Source = new Uri(@"..\Language\en-US-BRATEVEL.xaml", UriKind.Relative);
-                    else
-                        ResourceTW.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
-                    languageSelected = "en-US";
-                    break;
-                case 1:
-                    ResourceTW.Source = new Uri(@"..\Language\zh-CN.xaml", UriKind.Relative);
-                    languageSelected = "zh-CN";
-                    break;
-                case 2:
-                    ResourceTW.Source = new Uri(@"..\Language\tr-TR.xaml", UriKind.Relative);
-                    languageSelected = "tr-TR";
-                    break;
-                case 3:
-                    ResourceTW.Source = new Uri(@"..\Language\zh-TW.xaml", UriKind.Relative);
-                    languageSelected = "zh-TW";
-                    break;
-                case 4:
-                    if (MainWindow.instance.CustomizeTarget == 9)
-                        ResourceTW.Source = new Uri(@"..\Language\de-DE-BRATEVEL.xaml", UriKind.Relative);
-                    else
-                        ResourceTW.Source = new Uri(@"..\Language\de-DE.xaml", UriKind.Relative);
-                    languageSelected = "de-DE";
-                    break;
-                case 5:
-                    ResourceTW.Source = new Uri(@"..\Language\hu-HU.xaml", UriKind.Relative);
-                    languageSelected = "hu-HU";
-                    break;
-                case 6:
-                    ResourceTW.Source = new Uri(@"..\Language\ko-KR.xaml", UriKind.Relative);
-                    languageSelected = "ko-KR";
-                    break;
-                case 7:
-                    if (MainWindow.instance.CustomizeTarget == 12)
-                        ResourceTW.Source = new Uri(@"..\Language\ru-RU-DNS.xaml", UriKind.Relative);
-                    else
-                        ResourceTW.Source = new Uri(@"..\Language\ru-RU.xaml", UriKind.Relative);
-                    languageSelected = "ru-RU";
-                    break;
-                case 8:
-                    if (MainWindow.instance.CustomizeTarget == 11)
-                        ResourceTW.Source = new Uri(@"..\Language\ja-JP-SOLRELOR.xaml", UriKind.Relative);
-                    else
-                        ResourceTW.Source = new Uri(@"..\Language\ja-JP.xaml", UriKind.Relative);
-                    languageSelected = "ja-JP";
-                    break;
-                case 9:
-                    ResourceTW.Source = new Uri(@"..\Language\pl-PL.xaml", UriKind.Relative);
-                    languageSelected = "pl-PL";
-                    break;
-                default:
-                    ResourceTW.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
-                    languageSelected = "en-US";
-                    break;
-            }
-
-            if (MainWindow.instance.CustomizeTarget == 16)
-            {
-                Utility.LoadLanguageFromRegistry(languageSelected, ref ResourceTW, "GamingCenter");
-            }
-
-            Resources.MergedDictionaries.Add(ResourceTW);
+            Resources.MergedDictionaries.Add(MainWindow.instance.Resources);
         }
 
         /// <summary>
