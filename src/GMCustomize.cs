@@ -327,9 +327,9 @@ namespace GamingCenter
                 // 圖片
                 MainWindow.instance.img_category.Source = BitmapFrame.Create(new Uri(path + "\\logo\\" + category_FastSwitch, UriKind.Relative));
                 //ToggleButton 的選取按鈕 圖片
-                ApplyResource("RadioButton1_d", radioBtnDisable);
-                ApplyResource("RadioButton1_f", radioBtnFocus);
-                ApplyResource("RadioButton1_u", radioBtnUnSelect);
+                ApplyResource("RadioButton1_d", path + "\\logo\\" + radioBtnDisable);
+                ApplyResource("RadioButton1_f", path + "\\logo\\" + radioBtnFocus);
+                ApplyResource("RadioButton1_u", path + "\\logo\\" + radioBtnUnSelect);
 
                 // Color
                 ApplyResource("BtnTextColor_f", BtnTextColor_f);
