@@ -42,98 +42,13 @@ namespace GamingCenter
         }
 
         #region add language file
+        /// <summary>
+        /// Takes the main window's language and images, which FastSwitchPage also merges in before
+        /// showing the window; SettingPage calls this after the main window's language changed.
+        /// </summary>
         public void SetLanguageDictionary()
         {
-            string resKey = "en-US";
-            int group = 0;
-            try
-            {
-                group = (int)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter", "Language", 0);
-            }
-            catch
-            {
-
-            }
-            ResourceDictionary rd = new ResourceDictionary();
-            switch ((language)group)
-            {
-                case language.English:
-                    if (MainWindow.instance.CustomizeTarget == (int)CSTName.BRATEVEL)
-                    {
-                        rd.Source = new Uri(@"..\Language\en-US-BRATEVEL.xaml", UriKind.Relative);
-                    }
-                    else
-                    {
-                        rd.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
-                    }
-                    resKey = "en-US";
-                    break;
-                case language.SimplifiedChinese:
-                    rd.Source = new Uri(@"..\Language\zh-CN.xaml", UriKind.Relative);
-                    resKey = "zh-CN";
-                    break;
-                case language.Turkish:
-                    rd.Source = new Uri(@"..\Language\tr-TR.xaml", UriKind.Relative);
-                    resKey = "tr-TR";
-                    break;
-                case language.TraditionalChinese:
-                    rd.Source = new Uri(@"..\Language\zh-TW.xaml", UriKind.Relative);
-                    resKey = "zh-TW";
-                    break;
-                case language.German:
-                    if (MainWindow.instance.CustomizeTarget == (int)CSTName.BRATEVEL)
-                    {
-                        rd.Source = new Uri(@"..\Language\de-DE-BRATEVEL.xaml", UriKind.Relative);
-                    }
-                    else
-                    {
-                        rd.Source = new Uri(@"..\Language\de-DE.xaml", UriKind.Relative);
-                    }
-                    resKey = "de-DE";
-                    break;
-                case language.Hungarian:
-                    rd.Source = new Uri(@"..\Language\hu-HU.xaml", UriKind.Relative);
-                    resKey = "hu-HU";
-                    break;
-                case language.Korean:
-                    rd.Source = new Uri(@"..\Language\ko-KR.xaml", UriKind.Relative);
-                    resKey = "ko-KR";
-                    break;
-                case language.Russian:
-                    if (MainWindow.instance.CustomizeTarget == (int)CSTName.DNS)
-                    {
-                        rd.Source = new Uri(@"..\Language\ru-RU-DNS.xaml", UriKind.Relative);
-                    }
-                    else
-                    {
-                        rd.Source = new Uri(@"..\Language\ru-RU.xaml", UriKind.Relative);
-                    }
-                    resKey = "ru-RU";
-                    break;
-                case language.Japanese:
-                    if (MainWindow.instance.CustomizeTarget == (int)CSTName.SOLRELOR)
-                    {
-                        rd.Source = new Uri(@"..\Language\ja-JP-SOLRELOR.xaml", UriKind.Relative);
-                    }
-                    else
-                    {
-                        rd.Source = new Uri(@"..\Language\ja-JP.xaml", UriKind.Relative);
-                    }
-                    resKey = "ja-JP";
-                    break;
-                case language.Polish:
-                    rd.Source = new Uri(@"..\Language\pl-PL.xaml", UriKind.Relative);
-                    resKey = "pl-PL";
-                    break;
-                default:
-                    rd.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
-                    break;
-            }
-            if (MainWindow.instance.CustomizeTarget == (int)CSTName.OPT)
-            {
-                Utility.LoadLanguageFromRegistry(resKey, ref rd, "GamingCenter");
-            }
-            this.Resources.MergedDictionaries.Add(rd);
+            this.Resources.MergedDictionaries.Add(MainWindow.instance.Resources);
         }
         #endregion
 

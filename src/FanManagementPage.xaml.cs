@@ -40,35 +40,12 @@ namespace GamingCenter
         }
 
         /// <summary>
-        /// Merges the dictionary for the stored language into this page's resources. Each call
-        /// adds one more merged dictionary.
+        /// Takes the main window's language and images, as GMCustomize merges them into every page;
+        /// SettingPage calls this after the main window's language changed.
         /// </summary>
         public void SetLanguageDictionary()
         {
-            string[] cultures = { "en-US", "zh-CN", "tr-TR", "zh-TW", "de-DE", "hu-HU", "ko-KR", "ru-RU", "ja-JP", "pl-PL" };
-            int Language = 0;
-            try
-            {
-                Language = (int)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter", "Language", 0);
-            }
-            catch { }
-
-            string culture = (Language >= 0 && Language < cultures.Length) ? cultures[Language] : "en-US";
-            string file = culture;
-            if (MainWindow.instance.CustomizeTarget == 9 && (Language == 0 || Language == 4))
-                file += "-BRATEVEL";
-            else if (MainWindow.instance.CustomizeTarget == 12 && Language == 7)
-                file += "-DNS";
-            else if (MainWindow.instance.CustomizeTarget == 11 && Language == 8)
-                file += "-SOLRELOR";
-
-            ResourceDictionary rd = new ResourceDictionary();
-            rd.Source = new Uri(@"..\Language\" + file + ".xaml", UriKind.Relative);
-
-            if (MainWindow.instance.CustomizeTarget == 16)
-                Utility.LoadLanguageFromRegistry(culture, ref rd, @"GamingCenter");
-
-            this.Resources.MergedDictionaries.Add(rd);
+            this.Resources.MergedDictionaries.Add(MainWindow.instance.Resources);
         }
 
         int GetDefaultMode()
