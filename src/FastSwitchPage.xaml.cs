@@ -856,8 +856,7 @@ namespace GamingCenter
         double BtnDisplayX, BtnDisplayY;
         private void btnDisplay_Click(object sender, RoutedEventArgs e)
         {
-            // This handler never sets IsEnabled back, so the button stays disabled until other
-            // code does.
+            // MainWindow enables the button again with the next input, which brings the display back.
             btnDisplay.IsEnabled = false;
             Mysetting.DisplayOnOff(2);
         }

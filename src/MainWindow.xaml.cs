@@ -759,6 +759,15 @@ namespace GamingCenter
         }
 
         /// <summary>
+        /// The display that FastSwitchPage's Display Off button turned off comes back with the
+        /// next input, and the button works again.
+        /// </summary>
+        private void Window_PreviewInput(object sender, InputEventArgs e)
+        {
+            cFastSwitchPage.btnDisplay.IsEnabled = true;
+        }
+
+        /// <summary>
         /// FastSwitchPage's display-setting windows exist from the start and are never closed, so
         /// the program ends here rather than when the last window closes; App's exit sequence
         /// follows.
