@@ -1157,7 +1157,8 @@ namespace GamingCenter
 
         /// <summary>
         /// Runs every tick except for one customize target. The threshold is strictly above 90 °C;
-        /// at exactly 90 the button follows the test flag. The GPU check uses index 0 only.
+        /// at or below it the button follows the test flag unless the fan is faulty. The GPU check uses
+        /// index 0 only.
         /// </summary>
         private void Abnormal()
         {
@@ -1172,7 +1173,7 @@ namespace GamingCenter
                 AbnormalCPUNum = 1;
                 btnCpuAbnormal.Visibility = System.Windows.Visibility.Visible;
             }
-            else
+            else if (FanAbnormal != 1)
             {
                 if (testAbnormalCPU)
                     btnCpuAbnormal.Visibility = System.Windows.Visibility.Visible;

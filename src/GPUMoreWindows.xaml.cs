@@ -4,12 +4,13 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
+using CPUInfoDLL;
 
 namespace GamingCenter
 {
     /// <summary>
-    /// GPU detail dialog opened by the monitor page's Detail button. It shows the page's clock and
-    /// P-state readings of GPU 0 and uses the language dictionaries the page has merged.
+    /// GPU detail dialog opened by the monitor page's Detail button. It reads GPU 0's clocks and
+    /// P-state into the page's fields and shows them and uses the language dictionaries the page has merged.
     /// </summary>
     public partial class GPUMoreWindows : Window
     {
@@ -22,6 +23,8 @@ namespace GamingCenter
             foreach (ResourceDictionary dict in ComputerMonitorPage.instance.Resources.MergedDictionaries)
                 this.Resources.MergedDictionaries.Add(dict);
 
+            GPUInfo.GetNVClocks(0, ref ComputerMonitorPage.instance.GraphicsClock[0], ref ComputerMonitorPage.instance.GPUMemClock[0]);
+            GPUInfo.GetNVPstate(0, ref ComputerMonitorPage.instance.GPUpstate[0]);
             lblGraphicsClock.Content = ComputerMonitorPage.instance.GraphicsClock[0] + " MHz";
             lblGPUMemClock.Content = ComputerMonitorPage.instance.GPUMemClock[0] + " MHz";
             lblGPUpstate.Content = "P" + ComputerMonitorPage.instance.GPUpstate[0];

@@ -2,7 +2,8 @@
 // GPU count, temperature and load. This machine has no NVIDIA GPU, so the stand-in models one
 // GPU: its load is what Windows reports for the 3D engines ("GPU Engine" performance counters,
 // 0 where Windows has none), and its temperature follows that load with a thermal lag, from
-// 40 °C idle towards 85 °C at full load.
+// 40 °C idle towards 85 °C at full load. Its graphics and memory clocks rise with that load from
+// idle to boost, and its P-state falls from P8 (idle) to P0 (full load).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -15,6 +16,7 @@ namespace CPUInfoDLL
         private const int StatusDeviceNotFound = -6;
         private const uint GpuCount = 1;
         private const double IdleTemperature = 40, FullLoadRise = 45, ThermalTimeConstantSeconds = 30;
+        private const uint IdleGraphicsClock = 210, BoostGraphicsClock = 1800, IdleMemoryClock = 405, BoostMemoryClock = 7000, IdlePstate = 8;
 
         private static readonly object sync = new object();
         private static Dictionary<string, CounterSample> lastSamples = new Dictionary<string, CounterSample>();
@@ -84,6 +86,35 @@ namespace CPUInfoDLL
             }
             lastSamples = samples;
             return (uint)Math.Max(0, Math.Min(100, Math.Round(total)));
+        }
+    
+        /// <summary>
+        /// Graphics and memory clocks in MHz at the load last read by GetNVGpuUsage.
+        /// </summary>
+        public static int GetNVClocks(uint gpuIndex, ref uint graphicsClockMHz, ref uint memoryClockMHz)
+        {
+            if (gpuIndex >= GpuCount)
+                return StatusDeviceNotFound;
+            lock (sync)
+            {
+                graphicsClockMHz = IdleGraphicsClock + (BoostGraphicsClock - IdleGraphicsClock) * load / 100;
+                memoryClockMHz = IdleMemoryClock + (BoostMemoryClock - IdleMemoryClock) * load / 100;
+            }
+            return StatusOk;
+        }
+
+        /// <summary>
+        /// Performance state at the load last read by GetNVGpuUsage: P8 idle down to P0 at full load.
+        /// </summary>
+        public static int GetNVPstate(uint gpuIndex, ref uint pstate)
+        {
+            if (gpuIndex >= GpuCount)
+                return StatusDeviceNotFound;
+            lock (sync)
+            {
+                pstate = IdlePstate - IdlePstate * load / 100;
+            }
+            return StatusOk;
         }
     }
 }

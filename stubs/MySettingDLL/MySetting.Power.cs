@@ -1,8 +1,9 @@
 // Stand-in for the power-plan part of MySettingDLL.dll, the vendor library that creates the custom
 // gaming (or office) power scheme, lists the scheme GUIDs in Guid.txt beside the program and
 // switches the active Windows power scheme. It keeps a plain table of schemes (the three Windows
-// schemes and the custom one) and the active scheme, shared by every MySetting instance; the
-// system's power settings are not touched.
+// schemes and the custom one) and the active scheme, which it keeps across starts in
+// ActivePowerScheme.txt beside the program as Windows keeps its own; the system's power settings
+// are not touched.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,11 +24,14 @@ namespace MySettingDLL
             { BalancedScheme, "Balanced" },
             { PowerSaverScheme, "Power saver" }
         };
-        private static Guid activePowerScheme = BalancedScheme;
-
         private static string GuidFilePath
         {
             get { return Path.Combine(System.Windows.Forms.Application.StartupPath, "Guid.txt"); }
+        }
+
+        private static string ActiveSchemeFilePath
+        {
+            get { return Path.Combine(System.Windows.Forms.Application.StartupPath, "ActivePowerScheme.txt"); }
         }
 
         /// <summary>
@@ -63,7 +67,7 @@ namespace MySettingDLL
         {
             lock (powerSync)
             {
-                return activePowerScheme;
+                return File.Exists(ActiveSchemeFilePath) ? new Guid(File.ReadAllText(ActiveSchemeFilePath).Trim()) : BalancedScheme;
             }
         }
 
@@ -110,7 +114,7 @@ namespace MySettingDLL
                 ReadGuidFile();
                 if (!powerSchemes.ContainsKey(scheme))
                     return PowerSchemeNotFound;
-                activePowerScheme = scheme;
+                File.WriteAllText(ActiveSchemeFilePath, scheme.ToString());
                 return PowerSchemeOk;
             }
         }
