@@ -95,7 +95,8 @@ namespace GamingCenter
         /// <summary>
         /// Fills the defaults for the stored project and the given target; bRecoverReg writes them
         /// to the registry first. bWriteToECRam then applies the stored state, the defaults
-        /// standing in for missing or out-of-range values, to the EC for the current power source.
+        /// standing in for missing or out-of-range values, to the EC for the current power source,
+        /// where Support\RGBLB names a light bar.
         /// </summary>
         public static void OnDefaultFromCustomize(int customizeTarget, bool bWriteToECRam, bool bRecoverReg)
         {
@@ -115,7 +116,8 @@ namespace GamingCenter
             {
                 RecoverReg();
             }
-            if (bWriteToECRam)
+            // A machine without an RGB light bar (Support\RGBLB 255) keeps its EC as it is.
+            if (bWriteToECRam && (int)Utility.RegistrySoftwareKeyRead(RegistryHive.LocalMachine, "\\OEM\\GamingCenter\\Support", "RGBLB", 255) != 255)
             {
                 try
                 {

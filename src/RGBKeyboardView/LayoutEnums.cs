@@ -5,7 +5,9 @@ namespace RGBKeyboardView
     internal enum LayoutEffect
     {
         Single = (int)LightingModel.RGBKB_Effect.Single,
-        Wave = (int)LightingModel.RGBKB_Effect.Wave
+        Wave = (int)LightingModel.RGBKB_Effect.Wave,
+        Rainbow = (int)LightingModel.RGBKB_Effect.Rainbow,
+        RippleO = (int)LightingModel.RGBKB_Effect.RippleO
     }
 
     internal enum LayoutDirection

@@ -17,6 +17,7 @@ namespace GamingCenter.Tests
         {
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\OEM\GamingCenter", false);
             Write(@"\OEM\GamingCenter", "ProjectID", 5);
+            Write(@"\OEM\GamingCenter\Support", "RGBLB", 1);
         }
 
         public void Dispose()
@@ -99,6 +100,21 @@ namespace GamingCenter.Tests
             // Off sets bit 2 and breathing-off bit 3; the saved breathing cannot turn it back on.
             Assert.Equal(0x8C, Ec(0x748));
             AssertLevels(1, 2, 4);
+        }
+
+        [Fact]
+        public void WithoutAnRgbLightBarTheEcIsLeftAlone()
+        {
+            SaveLevels(3, 5, 7, 1, 2, 4);
+            Write(@"\OEM\GamingCenter\Support", "RGBLB", 255);
+            ec.WRITE(0x748, 0x5A);
+            ec.WRITE(0x749, 0x11);
+            ec.WRITE(0x74A, 0x22);
+            ec.WRITE(0x74B, 0x33);
+
+            MyLightBarDefault.OnDefaultFromCustomize(MyLightBarDefault.GetCustomizeTarget(), true, false, 1);
+
+            Assert.Equal(new byte[] { 0x5A, 0x11, 0x22, 0x33 }, new[] { Ec(0x748), Ec(0x749), Ec(0x74A), Ec(0x74B) });
         }
     }
 }
