@@ -123,14 +123,17 @@ namespace GamingCenter
         public bool MainWindowUpdateLanguage { get; set; }
 
         // Enforce single instance
-        private static System.Threading.Mutex OneInstMutex = new System.Threading.Mutex(true, "{AFFA9096-402A-4449-937A-315748804A23}");
+        private static bool OneInstOwned;
+        private static System.Threading.Mutex OneInstMutex = new System.Threading.Mutex(true, "{AFFA9096-402A-4449-937A-315748804A23}", out OneInstOwned);
 
         protected override void OnStartup(StartupEventArgs e)
         {
-            // The static mutex asks for initial ownership when it is created, so that ownership is
-            // released here and retaken with a zero-timeout wait; false means another instance
-            // holds it and this one shuts down.
-            OneInstMutex.ReleaseMutex();
+            // The static mutex asks for initial ownership, which is granted only when this call
+            // created it; that ownership is released here and retaken with a zero-timeout wait.
+            // false means another instance holds it and this one shuts down. The running instance
+            // keeps it until it exits.
+            if (OneInstOwned)
+                OneInstMutex.ReleaseMutex();
             if (OneInstMutex.WaitOne(TimeSpan.Zero, true))
             {
                 base.OnStartup(e);
@@ -148,7 +151,7 @@ namespace GamingCenter
                 {
                     // Silent mode is chosen only when "-i" is among the arguments; it applies the
                     // saved light-bar colours, unloads the driver and shuts down before any window
-                    // is set as the startup URI.
+                    // is set as the startup URI. Other arguments start the main window as usual.
                     Arguments.SilientMode = e.Args.Contains("-i") ? true : false;
                     if (Arguments.SilientMode)
                     {
@@ -162,10 +165,9 @@ namespace GamingCenter
                         return;
                     }
                 }
-                else
+                if (!Arguments.SilientMode)
                 {
                     // BIOS remove sleep 2 second, 2022/5/17 <--
-                    OneInstMutex.ReleaseMutex();
                     AppAction.StartTimer_APExistToEC();
                     // 2022/5/17 -->
                     this.StartupUri = new System.Uri("MainWindow.xaml", System.UriKind.RelativeOrAbsolute);

@@ -310,8 +310,8 @@ namespace GamingCenter
 
         /// <summary>
         /// Runs on its own thread. If the CPUInfo constructor throws, RESYNCPERF.bat from the
-        /// startup folder is run and awaited. After a 1 s pause the constructor is tried once more,
-        /// and that second attempt has no catch here.
+        /// startup folder is run and awaited. After a 1 s pause the constructor is tried once more;
+        /// if that fails too, it is logged and CpuInfo stays null.
         /// </summary>
         private void CreateCPUInfo()
         {
@@ -331,10 +331,18 @@ namespace GamingCenter
                     execbat.UseShellExecute = false;
                     Process p = Process.Start(execbat);
                     p.WaitForExit();
+                    p.Dispose();
                     Utility.ComputerMonitorLog(Utility.GetTime() + " [CreateCPUInfo] New CPUInfo Batch file Success");
                     Thread.Sleep(1000);
-                    CpuInfo = new CPUInfo();
-                    Utility.ComputerMonitorLog(Utility.GetTime() + " [CreateCPUInfo] New CPUInfo Success");
+                    try
+                    {
+                        CpuInfo = new CPUInfo();
+                        Utility.ComputerMonitorLog(Utility.GetTime() + " [CreateCPUInfo] New CPUInfo Success");
+                    }
+                    catch (Exception ex2)
+                    {
+                        Utility.ComputerMonitorLog(Utility.GetTime() + " [CreateCPUInfo] New CPUInfo Exception, " + ex2.Message);
+                    }
                 }
             }
         }
@@ -618,20 +626,21 @@ namespace GamingCenter
         /// Wi-Fi or Ethernet, and has already both sent and received bytes. detectcn counts every
         /// interface passed, so it ends as that interface's index, or as interfaces.Length when
         /// none matches. The method is static and runs on the Init thread and on NetworkChange
-        /// threads, touching only static fields.
+        /// threads, touching only static fields. The index is counted in a local and set once, and
+        /// the baseline is reset, so GetNetwork never mixes the counters of two interfaces.
         /// </summary>
         private static void speedInit()
         {
             try
             {
-                detectcn = 0;
+                int index = 0;
                 // When no network is available, detectcn is reset to 0 but interfaces keeps the
                 // array from the previous call, which is null before the first.
                 if (System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable())
                 {
-                    interfaces = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces();
+                    System.Net.NetworkInformation.NetworkInterface[] found = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces();
 
-                    foreach (System.Net.NetworkInformation.NetworkInterface ni in interfaces)
+                    foreach (System.Net.NetworkInformation.NetworkInterface ni in found)
                     {
                         if (ni.OperationalStatus == System.Net.NetworkInformation.OperationalStatus.Up)
                         {
@@ -645,9 +654,13 @@ namespace GamingCenter
                                     break;
                             }
                         }
-                        detectcn++;
+                        index++;
                     }
+                    interfaces = found;
                 }
+                detectcn = index;
+                bytesTX = -1;
+                bytesRX = -1;
             }
             catch (Exception ex)
             {
@@ -659,7 +672,7 @@ namespace GamingCenter
         /// Converts a bytes-per-second count to a whole number in the largest 1024-based unit. For
         /// example, 1,500,000 gives mag = floor(log1024 1,500,000) = 2 and 1,500,000 / 1,048,576 ≈
         /// 1.43, so size is 1 and unit is "MBps". size is truncated to int, so decimalPlaces only
-        /// affects the rollover test below.
+        /// affects the rollover below, whose value is rounded: 1000 Bps gives 1 KBps.
         /// </summary>
         private static void FormatSpeed(long value, ref int size, ref string unit, int decimalPlaces = 0)
         {
@@ -684,7 +697,7 @@ namespace GamingCenter
             if (Math.Round(adjustedSize, decimalPlaces) >= 1000)
             {
                 mag += 1;
-                adjustedSize /= 1024;
+                adjustedSize = Math.Round(adjustedSize / 1024, decimalPlaces);
             }
 
             size = (int)adjustedSize;
@@ -1025,104 +1038,112 @@ namespace GamingCenter
         /// node is read. DiskInfo.xml in the startup folder must contain /Disk/SSD1, /Disk/HDD and
         /// /Disk/SSD2. The Data attributes of each node's children fill slots 0..8 in document
         /// order. Slot 0 equal to the text "null" marks the drive as absent, and slot 7 is shown as
-        /// its temperature.
+        /// its temperature. A missing or malformed file is logged, and the next GetDiskInfo runs
+        /// the tool again.
         /// </summary>
         private void proc_Exited(object sender, EventArgs e)
         {
-            int i = 0;
-            XmlDocument doc = new XmlDocument();
-            doc.Load(path + "\\DiskInfo.xml");
-            XmlNode node = doc.SelectSingleNode("/Disk/SSD1");
-            // Every child must be an element, or the XmlElement cast in this foreach throws. A
-            // tenth child runs past the 9-slot array.
-            foreach (XmlElement xe in node.ChildNodes)
+            try
             {
-                SSDInfo[i] = xe.GetAttribute("Data");
-                i++;
+                int i = 0;
+                XmlDocument doc = new XmlDocument();
+                doc.Load(path + "\\DiskInfo.xml");
+                XmlNode node = doc.SelectSingleNode("/Disk/SSD1");
+                // Every child must be an element, or the XmlElement cast in this foreach throws. A
+                // tenth child runs past the 9-slot array.
+                foreach (XmlElement xe in node.ChildNodes)
+                {
+                    SSDInfo[i] = xe.GetAttribute("Data");
+                    i++;
+                }
+                this.Dispatcher.Invoke((Action)(() =>
+                {
+                    if (SSDInfo[0].Equals("null"))
+                    {
+                        lblSSDTemp.Visibility = System.Windows.Visibility.Hidden;
+                        text_SSDTemp.Visibility = System.Windows.Visibility.Hidden;
+                        // With no SSD1, the HDD row takes over the SSD1 row position, so no blank line
+                        // is left above it.
+                        lblHDDTemp.Margin = lblSSDTemp.Margin;
+                        text_HDDTemp.Margin = text_SSDTemp.Margin;
+                    }
+                    else
+                    {
+                        lblSSDTemp.Content = SSDInfo[7] + "°C";
+                        lblSSDTemp.Visibility = System.Windows.Visibility.Visible;
+                        text_SSDTemp.Visibility = System.Windows.Visibility.Visible;
+                    }
+                }));
+
+                XmlNode node2 = doc.SelectSingleNode("/Disk/HDD");
+                i = 0;
+                foreach (XmlElement xe in node2.ChildNodes)
+                {
+                    HDDInfo[i] = xe.GetAttribute("Data");
+                    i++;
+                }
+                this.Dispatcher.Invoke((Action)(() =>
+                {
+                    if (HDDInfo[0].Equals("null"))
+                    {
+                        lblHDDTemp.Visibility = System.Windows.Visibility.Hidden;
+                        text_HDDTemp.Visibility = System.Windows.Visibility.Hidden;
+                    }
+                    else
+                    {
+                        lblHDDTemp.Content = HDDInfo[7] + "°C";
+                        lblHDDTemp.Visibility = System.Windows.Visibility.Visible;
+                        text_HDDTemp.Visibility = System.Windows.Visibility.Visible;
+                    }
+                }));
+
+                XmlNode node3 = doc.SelectSingleNode("/Disk/SSD2");
+                i = 0;
+                foreach (XmlElement xe in node3.ChildNodes)
+                {
+                    SSDInfo2[i] = xe.GetAttribute("Data");
+                    i++;
+                }
+                this.Dispatcher.Invoke((Action)(() =>
+                {
+                    if (SSDInfo2[0].Equals("null"))
+                    {
+                        lblSSD2Temp.Visibility = System.Windows.Visibility.Hidden;
+                        text_SSD2Temp.Visibility = System.Windows.Visibility.Hidden;
+                    }
+                    else
+                    {
+                        // Only ever set to true; Language_Layout reads it to keep the HDD row below
+                        // SSD2.
+                        hasSSD2 = true;
+                        lblSSD2Temp.Content = SSDInfo2[7] + "°C";
+                        lblSSD2Temp.Visibility = System.Windows.Visibility.Visible;
+                        text_SSD2Temp.Visibility = System.Windows.Visibility.Visible;
+                        // The HDD row moves 21 below its snapshot top so it sits under the SSD2 row.
+                        // The XAML rows are at tops 30 and 51, so HDD lands at 72. Language_Layout
+                        // reapplies the same 21 when hasSSD2 is true, so both places must change
+                        // together.
+                        lblHDDTemp.Margin = new Thickness(lblHDDTemp.Margin.Left, orgMargin_lblHDDTemp.Top + 21, 0, 0);
+                        text_HDDTemp.Margin = new Thickness(text_HDDTemp.Margin.Left, orgMargin_text_HDDTemp.Top + 21, 0, 0);
+                        // The SSD1 label switches to its numbered form only once a second SSD exists.
+                        text_SSDTemp.Text = (string)this.FindResource("strSSD1Temp");
+                        text_SSD2Temp.Text = (string)this.FindResource("strSSD2Temp");
+                    }
+                }));
+
+                // The same static arrays are handed over by reference. Later runs refill them in
+                // place, so MainWindow sees new values without being reassigned.
+                MainWindow.instance.SSDInfo = SSDInfo;
+                MainWindow.instance.SSDInfo2 = SSDInfo2;
+                MainWindow.instance.HDDInfo = HDDInfo;
             }
-            this.Dispatcher.Invoke((Action)(() =>
+            catch (Exception ex)
             {
-                if (SSDInfo[0].Equals("null"))
-                {
-                    lblSSDTemp.Visibility = System.Windows.Visibility.Hidden;
-                    text_SSDTemp.Visibility = System.Windows.Visibility.Hidden;
-                    // With no SSD1, the HDD row takes over the SSD1 row position, so no blank line
-                    // is left above it.
-                    lblHDDTemp.Margin = lblSSDTemp.Margin;
-                    text_HDDTemp.Margin = text_SSDTemp.Margin;
-                }
-                else
-                {
-                    lblSSDTemp.Content = SSDInfo[7] + "°C";
-                    lblSSDTemp.Visibility = System.Windows.Visibility.Visible;
-                    text_SSDTemp.Visibility = System.Windows.Visibility.Visible;
-                }
-            }));
-
-            XmlNode node2 = doc.SelectSingleNode("/Disk/HDD");
-            i = 0;
-            foreach (XmlElement xe in node2.ChildNodes)
-            {
-                HDDInfo[i] = xe.GetAttribute("Data");
-                i++;
+                Utility.ComputerMonitorLog("proc_Exited Exception, " + ex.Message);
             }
-            this.Dispatcher.Invoke((Action)(() =>
-            {
-                if (HDDInfo[0].Equals("null"))
-                {
-                    lblHDDTemp.Visibility = System.Windows.Visibility.Hidden;
-                    text_HDDTemp.Visibility = System.Windows.Visibility.Hidden;
-                }
-                else
-                {
-                    lblHDDTemp.Content = HDDInfo[7] + "°C";
-                    lblHDDTemp.Visibility = System.Windows.Visibility.Visible;
-                    text_HDDTemp.Visibility = System.Windows.Visibility.Visible;
-                }
-            }));
 
-            XmlNode node3 = doc.SelectSingleNode("/Disk/SSD2");
-            i = 0;
-            foreach (XmlElement xe in node3.ChildNodes)
-            {
-                SSDInfo2[i] = xe.GetAttribute("Data");
-                i++;
-            }
-            this.Dispatcher.Invoke((Action)(() =>
-            {
-                if (SSDInfo2[0].Equals("null"))
-                {
-                    lblSSD2Temp.Visibility = System.Windows.Visibility.Hidden;
-                    text_SSD2Temp.Visibility = System.Windows.Visibility.Hidden;
-                }
-                else
-                {
-                    // Only ever set to true; Language_Layout reads it to keep the HDD row below
-                    // SSD2.
-                    hasSSD2 = true;
-                    lblSSD2Temp.Content = SSDInfo2[7] + "°C";
-                    lblSSD2Temp.Visibility = System.Windows.Visibility.Visible;
-                    text_SSD2Temp.Visibility = System.Windows.Visibility.Visible;
-                    // The HDD row moves 21 below its snapshot top so it sits under the SSD2 row.
-                    // The XAML rows are at tops 30 and 51, so HDD lands at 72. Language_Layout
-                    // reapplies the same 21 when hasSSD2 is true, so both places must change
-                    // together.
-                    lblHDDTemp.Margin = new Thickness(lblHDDTemp.Margin.Left, orgMargin_lblHDDTemp.Top + 21, 0, 0);
-                    text_HDDTemp.Margin = new Thickness(text_HDDTemp.Margin.Left, orgMargin_text_HDDTemp.Top + 21, 0, 0);
-                    // The SSD1 label switches to its numbered form only once a second SSD exists.
-                    text_SSDTemp.Text = (string)this.FindResource("strSSD1Temp");
-                    text_SSD2Temp.Text = (string)this.FindResource("strSSD2Temp");
-                }
-            }));
-
-            // The same static arrays are handed over by reference. Later runs refill them in
-            // place, so MainWindow sees new values without being reassigned.
-            MainWindow.instance.SSDInfo = SSDInfo;
-            MainWindow.instance.SSDInfo2 = SSDInfo2;
-            MainWindow.instance.HDDInfo = HDDInfo;
-
-            // This is set only after all three nodes are parsed, so GetDiskInfo cannot restart the
-            // process while this handler is still reading the XML.
+            // This is set only after the three nodes are parsed or the parse failed, so GetDiskInfo
+            // cannot restart the process while this handler is still reading the XML.
             DiskProcessExit = true;
         }
 

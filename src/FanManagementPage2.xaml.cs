@@ -77,7 +77,8 @@ namespace GamingCenter
         /// <summary>
         /// The order matters. The dictionary must be merged before any text lookup. Turbo support
         /// must be known before LoadRegistry clamps the mode and Init shows or hides the turbo
-        /// grid. LoadRegistry must fill the fields before Init applies them to the EC.
+        /// grid; so must DefaultMode, which replaces a stored mode out of range. LoadRegistry must
+        /// fill the fields before Init applies them to the EC.
         /// </summary>
         public FanManagementPage2()
         {
@@ -86,12 +87,12 @@ namespace GamingCenter
             InitializeComponent();
             SetLanguageDictionary();
             CheckTurboSupport();
+            DefaultMode = GetDefaultMode();
             LoadRegistry();
 
             // PowerMode must be set before Init, because SetFanMode picks the DC or AC power
             // limits from it.
             PowerMode = MainWindow.instance.g_ACLineStatus;
-            DefaultMode = GetDefaultMode();
 
             CustomizeInit();
             Init();

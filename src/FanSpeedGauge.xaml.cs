@@ -158,8 +158,8 @@ namespace GamingCenter
         private void SetFanRotateSpeed(double speed)
         {
             TraceMessage("speed = " + speed);
-            // The ratio scales the one-second turn of "spin", so 68 means 68 turns per second.
-            FanStoryboard.SetSpeedRatio(speed);
+            // The percent scales the one-second turn of "spin", so 68 means 0.68 turns per second.
+            FanStoryboard.SetSpeedRatio(speed / 100);
         }
 
         private double DegreeToRadian(double degree)

@@ -7,8 +7,8 @@ namespace GamingCenter
 
     /// <summary>
     /// Reads and writes embedded-controller RAM through ECIO.dll, always on port 0x68. LoadDrv,
-    /// UnloadDrv, READ and WRITE serialize on the named mutex "GamingCenter". Read and Write take
-    /// no lock.
+    /// UnloadDrv, READ and WRITE serialize on the named mutex "GamingCenter", waiting at most 2 s
+    /// for it and releasing it only when the wait took it. Read and Write take no lock.
     /// </summary>
     public class IOdriverEC
     {
@@ -28,11 +28,11 @@ namespace GamingCenter
         {
             using (Mutex FileMutex = new Mutex(false, "GamingCenter"))
             {
-                // Waits at most 2 s. The result is not checked, so the driver call runs even when
-                // the wait times out.
-                FileMutex.WaitOne(2000);
+                // Waits at most 2 s. The driver call runs even when the wait times out.
+                bool owned = FileMutex.WaitOne(2000);
                 LoadDriver();
-                FileMutex.ReleaseMutex();
+                if (owned)
+                    FileMutex.ReleaseMutex();
             }
         }
 
@@ -40,9 +40,10 @@ namespace GamingCenter
         {
             using (Mutex FileMutex = new Mutex(false, "GamingCenter"))
             {
-                FileMutex.WaitOne(2000);
+                bool owned = FileMutex.WaitOne(2000);
                 UnloadDriver();
-                FileMutex.ReleaseMutex();
+                if (owned)
+                    FileMutex.ReleaseMutex();
             }
         }
 
@@ -55,14 +56,15 @@ namespace GamingCenter
         {
             using (Mutex FileMutex = new Mutex(false, "GamingCenter"))
             {
-                FileMutex.WaitOne(2000);
+                bool owned = FileMutex.WaitOne(2000);
 
                 // On little-endian machines, index 0 is the low byte. So 0x0468 gives page 0x04
                 // and address 0x68.
                 byte[] AddrArray = BitConverter.GetBytes(Addr);
                 OemGetECRAMPage(0x68, AddrArray[1], AddrArray[0], ref Data);
 
-                FileMutex.ReleaseMutex();
+                if (owned)
+                    FileMutex.ReleaseMutex();
             }
         }
 
@@ -81,12 +83,13 @@ namespace GamingCenter
             int result;
             using (Mutex FileMutex = new Mutex(false, "GamingCenter"))
             {
-                FileMutex.WaitOne(2000);
+                bool owned = FileMutex.WaitOne(2000);
 
                 byte[] AddrArray = BitConverter.GetBytes(Addr);
                 result = OemSetECRAMPage(0x68, AddrArray[1], AddrArray[0], Data);
 
-                FileMutex.ReleaseMutex();
+                if (owned)
+                    FileMutex.ReleaseMutex();
             }
 
             return result;

@@ -93,6 +93,7 @@ namespace GamingCenter
                 string output = process.StandardOutput.ReadToEnd();
                 Console.WriteLine(output);
                 process.WaitForExit(5000);
+                process.Dispose();
 
                 Utility.Log("[InitGamingCenter] OemServiceWinApp.exe setapctrl /GetStatus End");
 
@@ -207,6 +208,7 @@ namespace GamingCenter
                     string output = process.StandardOutput.ReadToEnd();
                     Console.WriteLine(output);
                     process.WaitForExit(5000);
+                    process.Dispose();
 
                     Utility.Log("[InitGamingCenter] OemServiceWinApp.exe RGBLB /DUMP End");
 

@@ -438,6 +438,7 @@ namespace GamingCenter
 
                 process.Start();                            // start process
                 process.WaitForExit(5000);                  // wait responding
+                process.Dispose();
 
                 Utility.MyLightBarLog("[Write] OemServiceWinApp.exe " + cmd);
             }
@@ -764,7 +765,7 @@ namespace GamingCenter
 
                 if (!(tmpWelcomeMode >= -1 && tmpWelcomeMode <= 1))
                 {
-                    Utility.RegistrySoftwareKeyWrite(Microsoft.Win32.RegistryHive.LocalMachine, "\\OEM\\GamingCenter\\MyLightBar", "WelcomeMode", 0, Microsoft.Win32.RegistryValueKind.DWord);
+                    Utility.RegistrySoftwareKeyWrite(Microsoft.Win32.RegistryHive.LocalMachine, "\\OEM\\GamingCenter\\MyLightBar", "WelcomeMode", 1, Microsoft.Win32.RegistryValueKind.DWord);
                     tmpWelcomeMode = 1;
                 }
                 if (!(tmpBreathingLightEffect >= -1 && tmpBreathingLightEffect <= 1))
@@ -1373,6 +1374,7 @@ namespace GamingCenter
                 string result = process.StandardOutput.ReadToEnd();
                 Console.WriteLine(result);
                 process.WaitForExit(5000);                  // wait responding
+                process.Dispose();
 
                 Utility.MyLightBarLog("[UpdateOemsvcMode] OemServiceWinApp.exe RGBLB /DUMP End");
 

@@ -215,7 +215,7 @@ namespace GamingCenter
             try
             {
                 string getver = (string)Utility.RegistrySoftwareKeyRead(RegistryHive.LocalMachine,
-                    "\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\" + SetupKey, "DisplayVersion", 0);
+                    "\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\" + SetupKey, "DisplayVersion", "ERROR");
                 checkUpdate = (int)Utility.RegistrySoftwareKeyRead(RegistryHive.LocalMachine,
                     "\\OEM\\GamingCenter", "CheckUpdates", 1);
                 BootingShow = (int)Utility.RegistrySoftwareKeyRead(RegistryHive.LocalMachine,

@@ -73,8 +73,9 @@ namespace GamingCenter
             switch (nLanguage)
             {
                 case (int)GMLanguageTable.English:
-                    // Requires MainWindow.instance to be non-null here, and again below.
-                    int target = MainWindow.instance.CustomizeTarget;
+                    // The main window does not exist yet, so the target is read from the registry,
+                    // here and again below.
+                    int target = MyLightBarDefault.GetCustomizeTarget();
                     if (target == (int)MyCustomTable.BRATEVEL)
                         r.Source = new Uri(@"..\Language\en-US-BRATEVEL.xaml", UriKind.Relative);
                     else
@@ -100,7 +101,7 @@ namespace GamingCenter
             }
             // For this target, registry strings are loaded into the same dictionary after its file
             // source is set.
-            if (MainWindow.instance.CustomizeTarget == (int)MyCustomTable.Norrano1)
+            if (MyLightBarDefault.GetCustomizeTarget() == (int)MyCustomTable.Norrano1)
             {
                 Utility.LoadLanguageFromRegistry(strLanguage, ref r, "GamingCenter");
             }
@@ -116,7 +117,7 @@ namespace GamingCenter
             {
                 // If a read throws, later values keep their defaults: strVersion stays "ERROR" and
                 // Target stays empty, which is not "Setup".
-                strVersion = (String)Utility.RegistrySoftwareKeyRead(RegistryHive.LocalMachine, @"\Microsoft\Windows\CurrentVersion\Uninstall\" + SetupKey, "DisplayVersion", 0);
+                strVersion = (String)Utility.RegistrySoftwareKeyRead(RegistryHive.LocalMachine, @"\Microsoft\Windows\CurrentVersion\Uninstall\" + SetupKey, "DisplayVersion", "ERROR");
                 Target = (String)Utility.RegistrySoftwareKeyRead(RegistryHive.LocalMachine, @"\OEM\GamingCenter", "Target", "Welvolin");
                 IconName = (String)Utility.RegistrySoftwareKeyRead(RegistryHive.LocalMachine, @"\OEM\GamingCenter", "MyAppIocn", "logo.ico");
             }
@@ -238,9 +239,6 @@ namespace GamingCenter
             mouseHook.Stop();
             keyboardHook.Stop();
 
-            mouseHook = null;
-            keyboardHook = null;
-
             DeleteInformEcThread();
         }
 
@@ -315,9 +313,11 @@ namespace GamingCenter
             TraceMessage();
             
             // The exit flag must be set before the event is signalled, so the woken thread sees it
-            // when it checks after WaitOne.
+            // when it checks after WaitOne. Waiting for the thread to end lets a later Start create
+            // a new one.
             HookThread_Exit = true;
             Hook_Event.Set();
+            HookThread?.Join();
         }
 
         #region Destructors and IDisposable

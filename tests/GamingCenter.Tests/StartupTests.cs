@@ -94,5 +94,48 @@ namespace GamingCenter.Tests
             ec.READ(0x0468, ref data);
             Assert.Equal(0x33, data);
         }
+
+        [Fact]
+        public void EcAccessGoesOnWhenAnotherHolderKeepsTheLockPastTheWait()
+        {
+            IOdriverEC ec = new IOdriverEC();
+            byte data = 0;
+            var held = new System.Threading.ManualResetEvent(false);
+            var done = new System.Threading.ManualResetEvent(false);
+            var holder = new System.Threading.Thread(() =>
+            {
+                using (var other = new System.Threading.Mutex(false, "GamingCenter"))
+                {
+                    other.WaitOne();
+                    held.Set();
+                    done.WaitOne();
+                    other.ReleaseMutex();
+                }
+            });
+            holder.Start();
+            held.WaitOne();
+
+            try
+            {
+                ec.WRITE(0x0749, 0x21);
+                ec.READ(0x0749, ref data);
+            }
+            finally
+            {
+                done.Set();
+                holder.Join();
+            }
+
+            Assert.Equal(0x21, data);
+        }
+
+        [Fact]
+        public void AStoppedActivityMonitorCanStillBeDisposed()
+        {
+            UserActivityMonitor monitor = new UserActivityMonitor();
+            monitor.Stop();
+
+            monitor.Dispose();
+        }
     }
 }
