@@ -55,7 +55,7 @@ namespace GamingCenter
             {
             }
 
-            ResourceDictionary ResourceTW = new ResourceDictionary();
+            ResourceDictionary dict = new ResourceDictionary();
 
             // Values 0 to 9 select a language and anything else uses English. For some languages
             // CustomizeTarget picks a variant file while languageSelected keeps the plain tag.
@@ -63,70 +63,70 @@ namespace GamingCenter
             {
                 case 0:
                     if (MainWindow.instance.CustomizeTarget == 9)
-                        ResourceTW.Source = new Uri(@"..\Language\en-US-BRATEVEL.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\en-US-BRATEVEL.xaml", UriKind.Relative);
                     else
-                        ResourceTW.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
                     languageSelected = "en-US";
                     break;
                 case 1:
-                    ResourceTW.Source = new Uri(@"..\Language\zh-CN.xaml", UriKind.Relative);
+                    dict.Source = new Uri(@"..\Language\zh-CN.xaml", UriKind.Relative);
                     languageSelected = "zh-CN";
                     break;
                 case 2:
-                    ResourceTW.Source = new Uri(@"..\Language\tr-TR.xaml", UriKind.Relative);
+                    dict.Source = new Uri(@"..\Language\tr-TR.xaml", UriKind.Relative);
                     languageSelected = "tr-TR";
                     break;
                 case 3:
-                    ResourceTW.Source = new Uri(@"..\Language\zh-TW.xaml", UriKind.Relative);
+                    dict.Source = new Uri(@"..\Language\zh-TW.xaml", UriKind.Relative);
                     languageSelected = "zh-TW";
                     break;
                 case 4:
                     if (MainWindow.instance.CustomizeTarget == 9)
-                        ResourceTW.Source = new Uri(@"..\Language\de-DE-BRATEVEL.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\de-DE-BRATEVEL.xaml", UriKind.Relative);
                     else
-                        ResourceTW.Source = new Uri(@"..\Language\de-DE.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\de-DE.xaml", UriKind.Relative);
                     languageSelected = "de-DE";
                     break;
                 case 5:
-                    ResourceTW.Source = new Uri(@"..\Language\hu-HU.xaml", UriKind.Relative);
+                    dict.Source = new Uri(@"..\Language\hu-HU.xaml", UriKind.Relative);
                     languageSelected = "hu-HU";
                     break;
                 case 6:
-                    ResourceTW.Source = new Uri(@"..\Language\ko-KR.xaml", UriKind.Relative);
+                    dict.Source = new Uri(@"..\Language\ko-KR.xaml", UriKind.Relative);
                     languageSelected = "ko-KR";
                     break;
                 case 7:
                     if (MainWindow.instance.CustomizeTarget == 12)
-                        ResourceTW.Source = new Uri(@"..\Language\ru-RU-DNS.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\ru-RU-DNS.xaml", UriKind.Relative);
                     else
-                        ResourceTW.Source = new Uri(@"..\Language\ru-RU.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\ru-RU.xaml", UriKind.Relative);
                     languageSelected = "ru-RU";
                     break;
                 case 8:
                     if (MainWindow.instance.CustomizeTarget == 11)
-                        ResourceTW.Source = new Uri(@"..\Language\ja-JP-SOLRELOR.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\ja-JP-SOLRELOR.xaml", UriKind.Relative);
                     else
-                        ResourceTW.Source = new Uri(@"..\Language\ja-JP.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\ja-JP.xaml", UriKind.Relative);
                     languageSelected = "ja-JP";
                     break;
                 case 9:
-                    ResourceTW.Source = new Uri(@"..\Language\pl-PL.xaml", UriKind.Relative);
+                    dict.Source = new Uri(@"..\Language\pl-PL.xaml", UriKind.Relative);
                     languageSelected = "pl-PL";
                     break;
                 default:
-                    ResourceTW.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
+                    dict.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
                     languageSelected = "en-US";
                     break;
             }
 
-            // ResourceTW is passed by ref, so for this target the dictionary merged below can be
+            // dict is passed by ref, so for this target the dictionary merged below can be
             // one the call substitutes, chosen by languageSelected.
             if (MainWindow.instance.CustomizeTarget == 16)
             {
-                Utility.LoadLanguageFromRegistry(languageSelected, ref ResourceTW, "GamingCenter");
+                Utility.LoadLanguageFromRegistry(languageSelected, ref dict, "GamingCenter");
             }
 
-            Resources.MergedDictionaries.Add(ResourceTW);
+            Resources.MergedDictionaries.Add(dict);
         }
 
         private void InitComponent(int item, int abnormal)

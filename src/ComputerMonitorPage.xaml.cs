@@ -1675,7 +1675,7 @@ namespace GamingCenter
 
         private void BtnSetRemaingTime1024_Click(object sender, RoutedEventArgs e)
         {
-            text_RemaingTimeValue.Text = (string)"1024 " + (string)TryFindResource("strMinutes");
+            text_RemaingTimeValue.Text = "1024 " + (string)TryFindResource("strMinutes");
         }
 
         /// <summary>

@@ -65,20 +65,20 @@ namespace GamingCenter
         /// </summary>
         public void SetLanguageDictionary()
         {
-            string str1 = "en-US";
-            int int1 = 0;
+            string cultureName = "en-US";
+            int languageCode = 0;
             try
             {
-                // A missing value or failed read leaves int1 at 0, so the window falls back to
-                // English.
-                int1 = (int)Utility.RegistrySoftwareKeyRead(RegistryHive.LocalMachine, @"\OEM\GamingCenter", "Language", 0);
+                // A missing value or failed read leaves languageCode at 0, so the window falls back
+                // to English.
+                languageCode = (int)Utility.RegistrySoftwareKeyRead(RegistryHive.LocalMachine, @"\OEM\GamingCenter", "Language", 0);
             }
             catch
             {
             }
             
-            ResourceDictionary dict1 = new ResourceDictionary();
-            switch (int1)
+            ResourceDictionary dict = new ResourceDictionary();
+            switch (languageCode)
             {
                 // Cases 0 to 3 and 9 keep the XAML layout: captions at Left 68 and values at Left
                 // 200.
@@ -88,13 +88,13 @@ namespace GamingCenter
                     // 9, 12 and 11.
                     if (MainWindow.instance.CustomizeTarget == 9)
                     {
-                        dict1.Source = new Uri(@"..\Language\en-US-BRATEVEL.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\en-US-BRATEVEL.xaml", UriKind.Relative);
                     }
                     else
                     {
-                        dict1.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
                     }
-                    str1 = "en-US";
+                    cultureName = "en-US";
 
                     text_DiskInfo.FontSize = 24;
 
@@ -123,8 +123,8 @@ namespace GamingCenter
                     text_SSD2Interface.Margin = new System.Windows.Thickness(68, 542, 0, 0);
                     break;
                 case 1:
-                    dict1.Source = new Uri(@"..\Language\zh-CN.xaml", UriKind.Relative);
-                    str1 = "zh-CN";
+                    dict.Source = new Uri(@"..\Language\zh-CN.xaml", UriKind.Relative);
+                    cultureName = "zh-CN";
 
                     text_DiskInfo.FontSize = 24;
 
@@ -153,8 +153,8 @@ namespace GamingCenter
                     text_SSD2Interface.Margin = new System.Windows.Thickness(68, 542, 0, 0);
                     break;
                 case 2:
-                    dict1.Source = new Uri(@"..\Language\tr-TR.xaml", UriKind.Relative);
-                    str1 = "tr-TR";
+                    dict.Source = new Uri(@"..\Language\tr-TR.xaml", UriKind.Relative);
+                    cultureName = "tr-TR";
 
                     text_DiskInfo.FontSize = 24;
 
@@ -183,8 +183,8 @@ namespace GamingCenter
                     text_SSD2Interface.Margin = new System.Windows.Thickness(68, 542, 0, 0);
                     break;
                 case 3:
-                    dict1.Source = new Uri(@"..\Language\zh-TW.xaml", UriKind.Relative);
-                    str1 = "zh-TW";
+                    dict.Source = new Uri(@"..\Language\zh-TW.xaml", UriKind.Relative);
+                    cultureName = "zh-TW";
 
                     text_DiskInfo.FontSize = 24;
 
@@ -215,13 +215,13 @@ namespace GamingCenter
                 case 4:
                     if (MainWindow.instance.CustomizeTarget == 9)
                     {
-                        dict1.Source = new Uri(@"..\Language\de-DE-BRATEVEL.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\de-DE-BRATEVEL.xaml", UriKind.Relative);
                     }
                     else
                     {
-                        dict1.Source = new Uri(@"..\Language\de-DE.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\de-DE.xaml", UriKind.Relative);
                     }
-                    str1 = "de-DE";
+                    cultureName = "de-DE";
 
                     text_DiskInfo.FontSize = 24;
 
@@ -252,8 +252,8 @@ namespace GamingCenter
                     text_SSD2Interface.Margin = new System.Windows.Thickness(25, 542, 0, 0);
                     break;
                 case 5:
-                    dict1.Source = new Uri(@"..\Language\hu-HU.xaml", UriKind.Relative);
-                    str1 = "hu-HU";
+                    dict.Source = new Uri(@"..\Language\hu-HU.xaml", UriKind.Relative);
+                    cultureName = "hu-HU";
 
                     text_DiskInfo.FontSize = 24;
 
@@ -282,8 +282,8 @@ namespace GamingCenter
                     text_SSD2Interface.Margin = new System.Windows.Thickness(25, 542, 0, 0);
                     break;
                 case 6:
-                    dict1.Source = new Uri(@"..\Language\ko-kr.xaml", UriKind.Relative);
-                    str1 = "ko-kr";
+                    dict.Source = new Uri(@"..\Language\ko-kr.xaml", UriKind.Relative);
+                    cultureName = "ko-kr";
 
                     text_DiskInfo.FontSize = 24;
 
@@ -314,13 +314,13 @@ namespace GamingCenter
                 case 7:
                     if (MainWindow.instance.CustomizeTarget == 12)
                     {
-                        dict1.Source = new Uri(@"..\Language\ru-RU-DNS.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\ru-RU-DNS.xaml", UriKind.Relative);
                     }
                     else
                     {
-                        dict1.Source = new Uri(@"..\Language\ru-RU.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\ru-RU.xaml", UriKind.Relative);
                     }
-                    str1 = "ru-RU";
+                    cultureName = "ru-RU";
 
                     // For CustomizeTarget 12, Russian shifts further: captions at 15 and values at
                     // 250. Both Russian branches shrink the heading to 20 and the HDD captions to
@@ -385,15 +385,15 @@ namespace GamingCenter
                 case 8:
                     if (MainWindow.instance.CustomizeTarget == 11)
                     {
-                        dict1.Source = new Uri(@"..\Language\ja-JP-SOLRELOR.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\ja-JP-SOLRELOR.xaml", UriKind.Relative);
                     }
                     else
                     {
-                        dict1.Source = new Uri(@"..\Language\ja-JP.xaml", UriKind.Relative);
+                        dict.Source = new Uri(@"..\Language\ja-JP.xaml", UriKind.Relative);
                     }
 
 
-                    str1 = "ja-JP";
+                    cultureName = "ja-JP";
 
                     // Japanese uses the same reduced sizes as Russian, 20 for the heading and 11
                     // for the HDD captions, on the 25/240 columns.
@@ -424,8 +424,8 @@ namespace GamingCenter
                     text_SSD2Interface.Margin = new System.Windows.Thickness(25, 542, 0, 0);
                     break;
                 case 9:
-                    dict1.Source = new Uri(@"..\Language\pl-PL.xaml", UriKind.Relative);
-                    str1 = "pl-PL";
+                    dict.Source = new Uri(@"..\Language\pl-PL.xaml", UriKind.Relative);
+                    cultureName = "pl-PL";
 
                     text_DiskInfo.FontSize = 24;
 
@@ -456,20 +456,20 @@ namespace GamingCenter
                 // Unknown language numbers load English but change no margins or font sizes,
                 // leaving whatever the XAML defined.
                 default:
-                    dict1.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
-                    str1 = "en-US";
+                    dict.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
+                    cultureName = "en-US";
                     break;
             }
-            // For CustomizeTarget 16, dict1 is passed by ref to Utility.LoadLanguageFromRegistry
+            // For CustomizeTarget 16, dict is passed by ref to Utility.LoadLanguageFromRegistry
             // together with the culture name chosen above. The dictionary actually merged is
-            // whatever that call leaves in dict1.
+            // whatever that call leaves in dict.
             if (MainWindow.instance.CustomizeTarget == 16)
             {
-                Utility.LoadLanguageFromRegistry(str1, ref dict1, "GamingCenter");
+                Utility.LoadLanguageFromRegistry(cultureName, ref dict, "GamingCenter");
             }
             // Merging into this window's resources is what lets the DynamicResource texts in the
             // XAML and the FindResource calls in updateComponent resolve.
-            this.Resources.MergedDictionaries.Add(dict1);
+            this.Resources.MergedDictionaries.Add(dict);
         }
 
         /// <summary>

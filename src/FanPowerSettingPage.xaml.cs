@@ -48,19 +48,19 @@ namespace GamingCenter
         public void SetLanguageDictionary()
         {
             string resKey = "en-US";
-            int group = 0;
-            // If the registry read throws, group stays 0, and the switch takes whichever case 0
-            // maps to.
+            int languageCode = 0;
+            // If the registry read throws, languageCode stays 0, and the switch takes whichever
+            // case 0 maps to.
             try
             {
-                group = (int)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter", "Language", 0);
+                languageCode = (int)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter", "Language", 0);
             }
             catch
             {
 
             }
             ResourceDictionary rd = new ResourceDictionary();
-            switch ((language)group)
+            switch ((language)languageCode)
             {
                 case language.English:
                     if(MainWindow.instance.CustomizeTarget == (int)CSTName.BRATEVEL)

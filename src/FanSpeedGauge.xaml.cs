@@ -220,7 +220,7 @@ namespace GamingCenter
         {
             // With MinDegree 0 this is 240 / 5 = 48 degrees per step, so Value 3 gives 144.
             double ratio = (MaxDegree - MinDegree) / (MaxValue - MinValue);
-            return (double)val * ratio;
+            return val * ratio;
         }
 
         private void ClipRing()
@@ -279,7 +279,7 @@ namespace GamingCenter
         private void ApplyValue()
         {
             // Value 3 gives 3 * 16 + 20 = 68.
-            double fanSpeedPercent = (double)Value * ValueToSpeedRatio + MinSpeed;
+            double fanSpeedPercent = Value * ValueToSpeedRatio + MinSpeed;
             TraceMessage("Value = " + Value + ", SpeedPercent = " + fanSpeedPercent);
             SetFanRotateSpeed(fanSpeedPercent);
             ClipRing();

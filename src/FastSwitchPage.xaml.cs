@@ -254,12 +254,12 @@ namespace GamingCenter
                 }
             }
 
-            byte drv99 = 0;
-            App.IOdrvEC.READ(1896, ref drv99);
+            byte status = 0;
+            App.IOdrvEC.READ(1896, ref status);
             //Bit0: WINKEY_MODE_STS
             //Bit1: LIGHT_LOGO_STS
 
-            if ((drv99 & 0x01) == 0x1)
+            if ((status & 0x01) == 0x1)
             {
                 Utility.FastSwitchLog("WinKey Lock");
                 WinKeySW = true;
@@ -396,9 +396,9 @@ namespace GamingCenter
         /// </summary>
         void Write_Support_BYTE()
         {
-            byte drv99 = 0;
-            App.IOdrvEC.READ(1894, ref drv99);
-            byte outbyte = (byte)((byte)drv99 | (byte)(0x03));
+            byte current = 0;
+            App.IOdrvEC.READ(1894, ref current);
+            byte outbyte = (byte)(current | (byte)(0x03));
             App.IOdrvEC.WRITE(1894, outbyte);
         }
         #endregion
@@ -410,9 +410,9 @@ namespace GamingCenter
         /// </summary>
         void USBChargeOn()
         {
-            byte drv99 = 0;
-            App.IOdrvEC.READ(1895, ref drv99);
-            byte tmp = (byte)(drv99 & ~(0x10));
+            byte current = 0;
+            App.IOdrvEC.READ(1895, ref current);
+            byte tmp = (byte)(current & ~(0x10));
             App.IOdrvEC.WRITE(1895, (byte)(0x10 + tmp));
         }
         #endregion
@@ -422,10 +422,10 @@ namespace GamingCenter
         /// </summary>
         void USBChargeOff()
         {
-            byte drv99 = 0;
-            App.IOdrvEC.READ(1895, ref drv99);
-            byte tmp = (byte)(drv99 & ~(0x10));
-            App.IOdrvEC.WRITE(1895, (byte)(tmp));
+            byte current = 0;
+            App.IOdrvEC.READ(1895, ref current);
+            byte tmp = (byte)(current & ~(0x10));
+            App.IOdrvEC.WRITE(1895, tmp);
         }
         #endregion
         #region WinKeyOnOff
@@ -437,9 +437,9 @@ namespace GamingCenter
         /// </summary>
         void WinKeyOnOff()
         {
-            byte drv99 = 0;
-            App.IOdrvEC.READ(1895, ref drv99);
-            byte tmp = (byte)(drv99 & ~(0x01));
+            byte current = 0;
+            App.IOdrvEC.READ(1895, ref current);
+            byte tmp = (byte)(current & ~(0x01));
             App.IOdrvEC.WRITE(1895, (byte)(0x01 + tmp));
         }
         #endregion
@@ -450,9 +450,9 @@ namespace GamingCenter
         /// </summary>
         void LightBarOnOff()
         {
-            byte drv99 = 0;
-            App.IOdrvEC.READ(1895, ref drv99);
-            byte tmp = (byte)(drv99 & ~(0x02));
+            byte current = 0;
+            App.IOdrvEC.READ(1895, ref current);
+            byte tmp = (byte)(current & ~(0x02));
             App.IOdrvEC.WRITE(1895, (byte)(0x02 + tmp));
         }
         #endregion

@@ -73,9 +73,7 @@ namespace GamingCenter
         /// </summary>
         public int Write(Byte Page, Byte Address, Byte Data)
         {
-            int result = OemSetECRAMPage(0x68, Page, Address, Data);
-
-            return result;
+            return OemSetECRAMPage(0x68, Page, Address, Data);
         }
 
         public int WRITE(ushort Addr, byte Data)

@@ -1046,7 +1046,7 @@ namespace GamingCenter
                 {
                     result = (byte)(result | 0x01);
                 }
-                App.IOdrvEC.WRITE(0x748, (byte)(result));
+                App.IOdrvEC.WRITE(0x748, result);
                 // The "After" line logs the value written, not a fresh read.
                 Utility.MyLightBarLog(String.Format("[SetApExist] After SetApExist, AP read 0x0748h = 0x{0:X}", result));
             }
@@ -1075,13 +1075,13 @@ namespace GamingCenter
                 if (mode == 1)
                 {
                     result = (byte)(result & 0xFB);
-                    App.IOdrvEC.WRITE(0x748, (byte)(result));
+                    App.IOdrvEC.WRITE(0x748, result);
                 }
                 else
                     if (mode == 0)
                     {
                         result = (byte)(result | 0x04);
-                        App.IOdrvEC.WRITE(0x748, (byte)(result));
+                        App.IOdrvEC.WRITE(0x748, result);
                     }
                 Utility.MyLightBarLog(String.Format("[SetMyLightBarOnOff] After SetMyLightBarOnOff, AP read 0x0748h = 0x{0:X}", result));
             }
@@ -1192,7 +1192,7 @@ namespace GamingCenter
                 Utility.MyLightBarLog(String.Format("Before SetWelcomeMode, AP read 0x0748h = 0x{0:X}", result));
                 
                 byte write = (byte)(result | 0x80);
-                App.IOdrvEC.WRITE(0x748, (byte)(write));
+                App.IOdrvEC.WRITE(0x748, write);
                 Utility.MyLightBarLog(String.Format("0x0748.7 = 1 WelcomeMode ON"));
                 Utility.MyLightBarLog(String.Format("After SetWelcomeMode, AP read 0x0748h = 0x{0:X}", write));
             }
@@ -1204,7 +1204,7 @@ namespace GamingCenter
                 Utility.MyLightBarLog(String.Format("Before SetWelcomeMode, AP read 0x0748h = 0x{0:X}", result));
 
                 byte write = (byte)(result & 0x7f);
-                App.IOdrvEC.WRITE(0x748, (byte)(write));
+                App.IOdrvEC.WRITE(0x748, write);
                 Utility.MyLightBarLog(String.Format("0x0748.7 = 0 WelcomeMode OFF"));
                 Utility.MyLightBarLog(String.Format("After SetWelcomeMode, AP read 0x0748h = 0x{0:X}", write));
             }
@@ -1294,7 +1294,7 @@ namespace GamingCenter
                 Utility.MyLightBarLog(String.Format("Before SetBreathingLightEffect, AP read 0x0748h = 0x{0:X}", result));
                 
                 byte write = (byte)(result | 0x08);
-                App.IOdrvEC.WRITE(0x748, (byte)(write));
+                App.IOdrvEC.WRITE(0x748, write);
                 Utility.MyLightBarLog(String.Format("0x0748.3 = 1 BreathingLightEffect OFF"));
                 Utility.MyLightBarLog(String.Format("After SetBreathingLightEffect, AP read 0x0748h = 0x{0:X}", write));
             }
@@ -1312,7 +1312,7 @@ namespace GamingCenter
                 Utility.MyLightBarLog(String.Format("Before SetBreathingLightEffect, AP read 0x0748h = 0x{0:X}", result));
 
                 byte write = (byte)(result & 0xf7);
-                App.IOdrvEC.WRITE(0x748, (byte)(write));
+                App.IOdrvEC.WRITE(0x748, write);
                 Utility.MyLightBarLog(String.Format("0x0748.3 = 0 BreathingLightEffect ON"));
                 Utility.MyLightBarLog(String.Format("After SetBreathingLightEffect, AP read 0x0748h = 0x{0:X}", write));
             }

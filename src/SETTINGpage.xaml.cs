@@ -20,7 +20,7 @@ namespace GamingCenter
         #region Calling by Outer Window
         private static string SetupKey = "{B62409AB-421C-4004-BDFA-2CE25BDC9EFF}_is1";
         private static string g_strVersion = "ERROR";
-        private static uint g_strStartUpdate = 1;
+        private static uint g_StartUpdate = 1;
         private static int g_selectedIndex = 0;
         private int CustomizeLang = 0;
         private static int BootingShow = 0;
@@ -232,7 +232,7 @@ namespace GamingCenter
 
                 g_strVersion = getver.ToString();
                 // Only LoadRegistry sets this, so Save writes back the value loaded here.
-                g_strStartUpdate = (uint)checkUpdate;
+                g_StartUpdate = (uint)checkUpdate;
             }
             catch
             {
@@ -241,7 +241,7 @@ namespace GamingCenter
                 Utility.RegistrySoftwareKeyWrite(RegistryHive.LocalMachine, "\\OEM\\GamingCenter",
                     "BootingShow", 0, RegistryValueKind.DWord);
                 g_strVersion = "ERROR";
-                g_strStartUpdate = 1;
+                g_StartUpdate = 1;
             }
         }
 
@@ -300,7 +300,7 @@ namespace GamingCenter
         private void Btn_Save_Click(object sender, RoutedEventArgs e)
         {
             MainWindow.instance.RecMaskBG.Visibility = Visibility.Hidden;
-            switch (g_strStartUpdate)
+            switch (g_StartUpdate)
             {
                 case 0:
                     Utility.RegistrySoftwareKeyWrite(RegistryHive.LocalMachine, "\\OEM\\GamingCenter", "CheckUpdates", 0, RegistryValueKind.DWord);

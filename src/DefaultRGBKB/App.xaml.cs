@@ -48,89 +48,89 @@ namespace DefaultRGBKB
                         if (custom_code == CustomCode.Lormemex)
                         {
                             // Both Rainbow effects get an empty colour set from (false, 0).
-                            RGBKB_Color j6_color1 = new RGBKB_Color(false, 0);
-                            Light.LM_SetEffectALL(RGBKB_Mode.Welcome, RGBKB_Effect.Rainbow, 3, 2, RGBKB_Direction.None, j6_color1, RGBKB_NV_SAVE.SAVE);
-                            Light.LM_SetEffectALL(RGBKB_Mode.Lighting, RGBKB_Effect.Rainbow, 3, 2, RGBKB_Direction.None, j6_color1, RGBKB_NV_SAVE.SAVE);
+                            RGBKB_Color color = new RGBKB_Color(false, 0);
+                            Light.LM_SetEffectALL(RGBKB_Mode.Welcome, RGBKB_Effect.Rainbow, 3, 2, RGBKB_Direction.None, color, RGBKB_NV_SAVE.SAVE);
+                            Light.LM_SetEffectALL(RGBKB_Mode.Lighting, RGBKB_Effect.Rainbow, 3, 2, RGBKB_Direction.None, color, RGBKB_NV_SAVE.SAVE);
                         }
                         else if (custom_code == CustomCode.WelvolinComl)
                         {
                             // A buffer built with (true, 7) holds entries 0–6, and each is filled
                             // before the welcome effect is saved.
-                            RGBKB_Color j7_color2 = new RGBKB_Color(true, 7);
+                            RGBKB_Color color = new RGBKB_Color(true, 7);
 
-                            j7_color2.ColorBuffer[0].R = 0; j7_color2.ColorBuffer[0].G = 255; j7_color2.ColorBuffer[0].B = 255;
-                            j7_color2.ColorBuffer[1].R = 0; j7_color2.ColorBuffer[1].G = 255; j7_color2.ColorBuffer[1].B = 255;
-                            j7_color2.ColorBuffer[2].R = 0; j7_color2.ColorBuffer[2].G = 255; j7_color2.ColorBuffer[2].B = 255;
-                            j7_color2.ColorBuffer[3].R = 0; j7_color2.ColorBuffer[3].G = 255; j7_color2.ColorBuffer[3].B = 255;
-                            j7_color2.ColorBuffer[4].R = 0; j7_color2.ColorBuffer[4].G = 255; j7_color2.ColorBuffer[4].B = 255;
-                            j7_color2.ColorBuffer[5].R = 0; j7_color2.ColorBuffer[5].G = 255; j7_color2.ColorBuffer[5].B = 255;
-                            j7_color2.ColorBuffer[6].R = 0; j7_color2.ColorBuffer[6].G = 255; j7_color2.ColorBuffer[6].B = 255;
+                            color.ColorBuffer[0].R = 0; color.ColorBuffer[0].G = 255; color.ColorBuffer[0].B = 255;
+                            color.ColorBuffer[1].R = 0; color.ColorBuffer[1].G = 255; color.ColorBuffer[1].B = 255;
+                            color.ColorBuffer[2].R = 0; color.ColorBuffer[2].G = 255; color.ColorBuffer[2].B = 255;
+                            color.ColorBuffer[3].R = 0; color.ColorBuffer[3].G = 255; color.ColorBuffer[3].B = 255;
+                            color.ColorBuffer[4].R = 0; color.ColorBuffer[4].G = 255; color.ColorBuffer[4].B = 255;
+                            color.ColorBuffer[5].R = 0; color.ColorBuffer[5].G = 255; color.ColorBuffer[5].B = 255;
+                            color.ColorBuffer[6].R = 0; color.ColorBuffer[6].G = 255; color.ColorBuffer[6].B = 255;
 
-                            Light.LM_SetEffectALL(RGBKB_Mode.Welcome, RGBKB_Effect.Wave, 3, 2, RGBKB_Direction.LeftRight, j7_color2, RGBKB_NV_SAVE.SAVE);
+                            Light.LM_SetEffectALL(RGBKB_Mode.Welcome, RGBKB_Effect.Wave, 3, 2, RGBKB_Direction.LeftRight, color, RGBKB_NV_SAVE.SAVE);
 
                             // The seven-entry buffer is replaced by a one-entry buffer, because
                             // the Lighting mode uses the Single effect with one colour.
-                            j7_color2 = new RGBKB_Color(false, 1);
-                            j7_color2.ColorBuffer[0].R = 0; j7_color2.ColorBuffer[0].G = 255; j7_color2.ColorBuffer[0].B = 255;
-                            Light.LM_SetEffectALL(RGBKB_Mode.Lighting, RGBKB_Effect.Single, 3, 2, RGBKB_Direction.None, j7_color2, RGBKB_NV_SAVE.SAVE);
+                            color = new RGBKB_Color(false, 1);
+                            color.ColorBuffer[0].R = 0; color.ColorBuffer[0].G = 255; color.ColorBuffer[0].B = 255;
+                            Light.LM_SetEffectALL(RGBKB_Mode.Lighting, RGBKB_Effect.Single, 3, 2, RGBKB_Direction.None, color, RGBKB_NV_SAVE.SAVE);
                         }
                         else if (custom_code == CustomCode.DaldeRen)
                         {
-                            RGBKB_Color j7_color2 = new RGBKB_Color(true, 7);
+                            RGBKB_Color color = new RGBKB_Color(true, 7);
 
-                            j7_color2.ColorBuffer[0].R = 243; j7_color2.ColorBuffer[0].G = 152; j7_color2.ColorBuffer[0].B = 0;
-                            j7_color2.ColorBuffer[1].R = 243; j7_color2.ColorBuffer[1].G = 152; j7_color2.ColorBuffer[1].B = 0;
-                            j7_color2.ColorBuffer[2].R = 243; j7_color2.ColorBuffer[2].G = 152; j7_color2.ColorBuffer[2].B = 0;
-                            j7_color2.ColorBuffer[3].R = 243; j7_color2.ColorBuffer[3].G = 152; j7_color2.ColorBuffer[3].B = 0;
-                            j7_color2.ColorBuffer[4].R = 243; j7_color2.ColorBuffer[4].G = 152; j7_color2.ColorBuffer[4].B = 0;
-                            j7_color2.ColorBuffer[5].R = 243; j7_color2.ColorBuffer[5].G = 152; j7_color2.ColorBuffer[5].B = 0;
-                            j7_color2.ColorBuffer[6].R = 243; j7_color2.ColorBuffer[6].G = 152; j7_color2.ColorBuffer[6].B = 0;
+                            color.ColorBuffer[0].R = 243; color.ColorBuffer[0].G = 152; color.ColorBuffer[0].B = 0;
+                            color.ColorBuffer[1].R = 243; color.ColorBuffer[1].G = 152; color.ColorBuffer[1].B = 0;
+                            color.ColorBuffer[2].R = 243; color.ColorBuffer[2].G = 152; color.ColorBuffer[2].B = 0;
+                            color.ColorBuffer[3].R = 243; color.ColorBuffer[3].G = 152; color.ColorBuffer[3].B = 0;
+                            color.ColorBuffer[4].R = 243; color.ColorBuffer[4].G = 152; color.ColorBuffer[4].B = 0;
+                            color.ColorBuffer[5].R = 243; color.ColorBuffer[5].G = 152; color.ColorBuffer[5].B = 0;
+                            color.ColorBuffer[6].R = 243; color.ColorBuffer[6].G = 152; color.ColorBuffer[6].B = 0;
 
-                            Light.LM_SetEffectALL(RGBKB_Mode.Welcome, RGBKB_Effect.Wave, 3, 2, RGBKB_Direction.LeftRight, j7_color2, RGBKB_NV_SAVE.SAVE);
+                            Light.LM_SetEffectALL(RGBKB_Mode.Welcome, RGBKB_Effect.Wave, 3, 2, RGBKB_Direction.LeftRight, color, RGBKB_NV_SAVE.SAVE);
 
-                            j7_color2 = new RGBKB_Color(false, 1);
-                            j7_color2.ColorBuffer[0].R = 243; j7_color2.ColorBuffer[0].G = 152; j7_color2.ColorBuffer[0].B = 0;
-                            Light.LM_SetEffectALL(RGBKB_Mode.Lighting, RGBKB_Effect.Single, 3, 2, RGBKB_Direction.None, j7_color2, RGBKB_NV_SAVE.SAVE);
+                            color = new RGBKB_Color(false, 1);
+                            color.ColorBuffer[0].R = 243; color.ColorBuffer[0].G = 152; color.ColorBuffer[0].B = 0;
+                            Light.LM_SetEffectALL(RGBKB_Mode.Lighting, RGBKB_Effect.Single, 3, 2, RGBKB_Direction.None, color, RGBKB_NV_SAVE.SAVE);
                         }
                         else if (custom_code == CustomCode.ZenviLor)
                         {
-                            RGBKB_Color j8_color3 = new RGBKB_Color(true, 7);
+                            RGBKB_Color color = new RGBKB_Color(true, 7);
 
-                            j8_color3.ColorBuffer[0].R = 243; j8_color3.ColorBuffer[0].G = 152; j8_color3.ColorBuffer[0].B = 0;
-                            j8_color3.ColorBuffer[1].R = 243; j8_color3.ColorBuffer[1].G = 152; j8_color3.ColorBuffer[1].B = 0;
-                            j8_color3.ColorBuffer[2].R = 243; j8_color3.ColorBuffer[2].G = 152; j8_color3.ColorBuffer[2].B = 0;
-                            j8_color3.ColorBuffer[3].R = 243; j8_color3.ColorBuffer[3].G = 152; j8_color3.ColorBuffer[3].B = 0;
-                            j8_color3.ColorBuffer[4].R = 243; j8_color3.ColorBuffer[4].G = 152; j8_color3.ColorBuffer[4].B = 0;
-                            j8_color3.ColorBuffer[5].R = 243; j8_color3.ColorBuffer[5].G = 152; j8_color3.ColorBuffer[5].B = 0;
-                            j8_color3.ColorBuffer[6].R = 243; j8_color3.ColorBuffer[6].G = 152; j8_color3.ColorBuffer[6].B = 0;
-                            Light.LM_SetEffectALL(RGBKB_Mode.Welcome, RGBKB_Effect.RippleO, 3, 2, RGBKB_Direction.LeftRight, j8_color3, RGBKB_NV_SAVE.SAVE);
+                            color.ColorBuffer[0].R = 243; color.ColorBuffer[0].G = 152; color.ColorBuffer[0].B = 0;
+                            color.ColorBuffer[1].R = 243; color.ColorBuffer[1].G = 152; color.ColorBuffer[1].B = 0;
+                            color.ColorBuffer[2].R = 243; color.ColorBuffer[2].G = 152; color.ColorBuffer[2].B = 0;
+                            color.ColorBuffer[3].R = 243; color.ColorBuffer[3].G = 152; color.ColorBuffer[3].B = 0;
+                            color.ColorBuffer[4].R = 243; color.ColorBuffer[4].G = 152; color.ColorBuffer[4].B = 0;
+                            color.ColorBuffer[5].R = 243; color.ColorBuffer[5].G = 152; color.ColorBuffer[5].B = 0;
+                            color.ColorBuffer[6].R = 243; color.ColorBuffer[6].G = 152; color.ColorBuffer[6].B = 0;
+                            Light.LM_SetEffectALL(RGBKB_Mode.Welcome, RGBKB_Effect.RippleO, 3, 2, RGBKB_Direction.LeftRight, color, RGBKB_NV_SAVE.SAVE);
 
-                            j8_color3 = new RGBKB_Color(false, 1);
-                            j8_color3.ColorBuffer[0].R = 255; j8_color3.ColorBuffer[0].G = 0; j8_color3.ColorBuffer[0].B = 0;
+                            color = new RGBKB_Color(false, 1);
+                            color.ColorBuffer[0].R = 255; color.ColorBuffer[0].G = 0; color.ColorBuffer[0].B = 0;
                             // Unlike the other branches, this Lighting effect passes 4 as its
                             // third argument instead of 3.
-                            Light.LM_SetEffectALL(RGBKB_Mode.Lighting, RGBKB_Effect.Single, 4, 2, RGBKB_Direction.None, j8_color3, RGBKB_NV_SAVE.SAVE);
+                            Light.LM_SetEffectALL(RGBKB_Mode.Lighting, RGBKB_Effect.Single, 4, 2, RGBKB_Direction.None, color, RGBKB_NV_SAVE.SAVE);
                         }
                         else
                         {
                             // Default scheme: seven different welcome wave colours, then solid
                             // blue for normal lighting.
-                            RGBKB_Color j5_color0 = new RGBKB_Color(true, 7);
+                            RGBKB_Color color = new RGBKB_Color(true, 7);
 
-                            j5_color0.ColorBuffer[0].R = 255; j5_color0.ColorBuffer[0].G = 0; j5_color0.ColorBuffer[0].B = 0;
-                            j5_color0.ColorBuffer[1].R = 255; j5_color0.ColorBuffer[1].G = 128; j5_color0.ColorBuffer[1].B = 0;
-                            j5_color0.ColorBuffer[2].R = 255; j5_color0.ColorBuffer[2].G = 255; j5_color0.ColorBuffer[2].B = 0;
-                            j5_color0.ColorBuffer[3].R = 0; j5_color0.ColorBuffer[3].G = 255; j5_color0.ColorBuffer[3].B = 0;
-                            j5_color0.ColorBuffer[4].R = 0; j5_color0.ColorBuffer[4].G = 0; j5_color0.ColorBuffer[4].B = 255;
-                            j5_color0.ColorBuffer[5].R = 0; j5_color0.ColorBuffer[5].G = 255; j5_color0.ColorBuffer[5].B = 255;
-                            j5_color0.ColorBuffer[6].R = 255; j5_color0.ColorBuffer[6].G = 0; j5_color0.ColorBuffer[6].B = 255;
+                            color.ColorBuffer[0].R = 255; color.ColorBuffer[0].G = 0; color.ColorBuffer[0].B = 0;
+                            color.ColorBuffer[1].R = 255; color.ColorBuffer[1].G = 128; color.ColorBuffer[1].B = 0;
+                            color.ColorBuffer[2].R = 255; color.ColorBuffer[2].G = 255; color.ColorBuffer[2].B = 0;
+                            color.ColorBuffer[3].R = 0; color.ColorBuffer[3].G = 255; color.ColorBuffer[3].B = 0;
+                            color.ColorBuffer[4].R = 0; color.ColorBuffer[4].G = 0; color.ColorBuffer[4].B = 255;
+                            color.ColorBuffer[5].R = 0; color.ColorBuffer[5].G = 255; color.ColorBuffer[5].B = 255;
+                            color.ColorBuffer[6].R = 255; color.ColorBuffer[6].G = 0; color.ColorBuffer[6].B = 255;
 
-                            Light.LM_SetEffectALL(RGBKB_Mode.Welcome, RGBKB_Effect.Wave, 3, 2, RGBKB_Direction.LeftRight, j5_color0, RGBKB_NV_SAVE.SAVE);
+                            Light.LM_SetEffectALL(RGBKB_Mode.Welcome, RGBKB_Effect.Wave, 3, 2, RGBKB_Direction.LeftRight, color, RGBKB_NV_SAVE.SAVE);
 
 
-                            j5_color0 = new RGBKB_Color(false, 1);
-                            j5_color0.ColorBuffer[0].R = 0; j5_color0.ColorBuffer[0].G = 0; j5_color0.ColorBuffer[0].B = 255;
-                            Light.LM_SetEffectALL(RGBKB_Mode.Lighting, RGBKB_Effect.Single, 3, 2, RGBKB_Direction.None, j5_color0, RGBKB_NV_SAVE.SAVE);
+                            color = new RGBKB_Color(false, 1);
+                            color.ColorBuffer[0].R = 0; color.ColorBuffer[0].G = 0; color.ColorBuffer[0].B = 255;
+                            Light.LM_SetEffectALL(RGBKB_Mode.Lighting, RGBKB_Effect.Single, 3, 2, RGBKB_Direction.None, color, RGBKB_NV_SAVE.SAVE);
                         }
 
                         // This runs only after both effects have been saved, so the welcome light
