@@ -62,7 +62,7 @@ namespace GamingCenter
             switch (showLanguage)
             {
                 case 0:
-                    if (MainWindow.instance.CustomizeTarget == 9)
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)
                         dict.Source = new Uri(@"..\Language\en-US-BRATEVEL.xaml", UriKind.Relative);
                     else
                         dict.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
@@ -81,7 +81,7 @@ namespace GamingCenter
                     languageSelected = "zh-TW";
                     break;
                 case 4:
-                    if (MainWindow.instance.CustomizeTarget == 9)
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)
                         dict.Source = new Uri(@"..\Language\de-DE-BRATEVEL.xaml", UriKind.Relative);
                     else
                         dict.Source = new Uri(@"..\Language\de-DE.xaml", UriKind.Relative);
@@ -96,14 +96,14 @@ namespace GamingCenter
                     languageSelected = "ko-KR";
                     break;
                 case 7:
-                    if (MainWindow.instance.CustomizeTarget == 12)
+                    if (MainWindow.instance.CustomizeTarget == Customize.DNS)
                         dict.Source = new Uri(@"..\Language\ru-RU-DNS.xaml", UriKind.Relative);
                     else
                         dict.Source = new Uri(@"..\Language\ru-RU.xaml", UriKind.Relative);
                     languageSelected = "ru-RU";
                     break;
                 case 8:
-                    if (MainWindow.instance.CustomizeTarget == 11)
+                    if (MainWindow.instance.CustomizeTarget == Customize.SOLRELOR)
                         dict.Source = new Uri(@"..\Language\ja-JP-SOLRELOR.xaml", UriKind.Relative);
                     else
                         dict.Source = new Uri(@"..\Language\ja-JP.xaml", UriKind.Relative);
@@ -121,7 +121,7 @@ namespace GamingCenter
 
             // dict is passed by ref, so for this target the dictionary merged below can be
             // one the call substitutes, chosen by languageSelected.
-            if (MainWindow.instance.CustomizeTarget == 16)
+            if (MainWindow.instance.CustomizeTarget == Customize.Intel)
             {
                 Utility.LoadLanguageFromRegistry(languageSelected, ref dict, "GamingCenter");
             }

@@ -27,8 +27,7 @@ namespace GamingCenter
         public static ComputerMonitorPage instance;
         /// <summary>
         /// Tick period in milliseconds; TimerIntervalInSeconds evaluates to 2. GetNetwork divides
-        /// each byte delta by 2 to get bytes per second over this 2000 ms period, so that divisor
-        /// and this value move together.
+        /// each byte delta by TimerIntervalInSeconds to get bytes per second over this period.
         /// </summary>
         const int TimerInterval = 2000, TimerIntervalInSeconds = TimerInterval / 1000;
         MySetting Mysetting = new MySetting();
@@ -722,10 +721,10 @@ namespace GamingCenter
                 {
                     // The delta over one 2 s tick is halved to give bytes per second. For example,
                     // 3,000,000 bytes sent since the last tick gives 1,500,000, shown as "1 MBps".
-                    FormatSpeed((IPStatus.BytesSent - bytesTX) / 2, ref upsize, ref upunit, 0);
+                    FormatSpeed((IPStatus.BytesSent - bytesTX) / TimerIntervalInSeconds, ref upsize, ref upunit, 0);
                     label_uploadspeed.Content = upsize;
                     label_uploadspeedunit.Content = upunit;
-                    FormatSpeed((IPStatus.BytesReceived - bytesRX) / 2, ref downsize, ref downunit, 0);
+                    FormatSpeed((IPStatus.BytesReceived - bytesRX) / TimerIntervalInSeconds, ref downsize, ref downunit, 0);
                     label_downloadspeed.Content = downsize;
                     label_downloadspeedunit.Content = downunit;
                 }

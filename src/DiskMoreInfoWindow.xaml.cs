@@ -86,7 +86,7 @@ namespace GamingCenter
                     // CustomizeTarget 9 selects a variant English file with the same keys. Cases
                     // 4, 7 and 8 apply the same pattern for German, Russian and Japanese, keyed on
                     // 9, 12 and 11.
-                    if (MainWindow.instance.CustomizeTarget == 9)
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)
                     {
                         dict.Source = new Uri(@"..\Language\en-US-BRATEVEL.xaml", UriKind.Relative);
                     }
@@ -213,7 +213,7 @@ namespace GamingCenter
                     text_SSD2Interface.Margin = new System.Windows.Thickness(68, 542, 0, 0);
                     break;
                 case 4:
-                    if (MainWindow.instance.CustomizeTarget == 9)
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)
                     {
                         dict.Source = new Uri(@"..\Language\de-DE-BRATEVEL.xaml", UriKind.Relative);
                     }
@@ -312,7 +312,7 @@ namespace GamingCenter
                     text_SSD2Interface.Margin = new System.Windows.Thickness(25, 542, 0, 0);
                     break;
                 case 7:
-                    if (MainWindow.instance.CustomizeTarget == 12)
+                    if (MainWindow.instance.CustomizeTarget == Customize.DNS)
                     {
                         dict.Source = new Uri(@"..\Language\ru-RU-DNS.xaml", UriKind.Relative);
                     }
@@ -325,7 +325,7 @@ namespace GamingCenter
                     // For CustomizeTarget 12, Russian shifts further: captions at 15 and values at
                     // 250. Both Russian branches shrink the heading to 20 and the HDD captions to
                     // 11.
-                    if (MainWindow.instance.CustomizeTarget == 12)
+                    if (MainWindow.instance.CustomizeTarget == Customize.DNS)
                     {
                         text_DiskInfo.FontSize = 20;
 
@@ -383,7 +383,7 @@ namespace GamingCenter
                     }
                     break;
                 case 8:
-                    if (MainWindow.instance.CustomizeTarget == 11)
+                    if (MainWindow.instance.CustomizeTarget == Customize.SOLRELOR)
                     {
                         dict.Source = new Uri(@"..\Language\ja-JP-SOLRELOR.xaml", UriKind.Relative);
                     }
@@ -463,7 +463,7 @@ namespace GamingCenter
             // For CustomizeTarget 16, dict is passed by ref to Utility.LoadLanguageFromRegistry
             // together with the culture name chosen above. The dictionary actually merged is
             // whatever that call leaves in dict.
-            if (MainWindow.instance.CustomizeTarget == 16)
+            if (MainWindow.instance.CustomizeTarget == Customize.Intel)
             {
                 Utility.LoadLanguageFromRegistry(cultureName, ref dict, "GamingCenter");
             }

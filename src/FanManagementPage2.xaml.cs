@@ -120,7 +120,7 @@ namespace GamingCenter
             switch (Language)
             {
                 case 0: // English (en-US)
-                    if (MainWindow.instance.CustomizeTarget == 9)
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)
                         rd.Source = new Uri(@"..\Language\en-US-BRATEVEL.xaml", UriKind.Relative);
                     else
                         rd.Source = new Uri(@"..\Language\en-US.xaml", UriKind.Relative);
@@ -143,7 +143,7 @@ namespace GamingCenter
                     text_GamingModeInfo.Height = 30;
                     break;
                 case 4: // German
-                    if (MainWindow.instance.CustomizeTarget == 9)
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)
                         rd.Source = new Uri(@"..\Language\de-DE-BRATEVEL.xaml", UriKind.Relative);
                     else
                         rd.Source = new Uri(@"..\Language\de-DE.xaml", UriKind.Relative);
@@ -161,7 +161,7 @@ namespace GamingCenter
                     text_GamingModeInfo.Height = 30;
                     break;
                 case 7: // Russian (ru-RU)
-                    if(MainWindow.instance.CustomizeTarget == 12)
+                    if(MainWindow.instance.CustomizeTarget == Customize.DNS)
                         rd.Source = new Uri(@"..\Language\ru-RU-DNS.xaml", UriKind.Relative);
                     else
                         rd.Source = new Uri(@"..\Language\ru-RU.xaml", UriKind.Relative);
@@ -169,7 +169,7 @@ namespace GamingCenter
                     text_GamingModeInfo.Height = 30;
                     break;
                 case 8: // Japanese (ja-JP)
-                    if (MainWindow.instance.CustomizeTarget == 11)
+                    if (MainWindow.instance.CustomizeTarget == Customize.SOLRELOR)
                         rd.Source = new Uri(@"..\Language\ja-JP-SOLRELOR.xaml", UriKind.Relative);
                     else
                         rd.Source = new Uri(@"..\Language\ja-JP.xaml", UriKind.Relative);
@@ -189,7 +189,7 @@ namespace GamingCenter
             }
 
             // For customize target 16, the registry may replace entries in rd before it is merged.
-            if (MainWindow.instance.CustomizeTarget == 16)
+            if (MainWindow.instance.CustomizeTarget == Customize.Intel)
                 Utility.LoadLanguageFromRegistry(defaultCulInfo, ref rd, @"GamingCenter");
 
             this.Resources.MergedDictionaries.Add(rd);
@@ -242,7 +242,7 @@ namespace GamingCenter
 
                 if (MainWindow.instance.CustomizeTarget != (int)MainWindow.CUSTOMIZE.BRABEVIA)
                 {
-                    if (MainWindow.instance.CustomizeTarget == 9)
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)
                         OfficeMode = (int)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter\MyFan3", "OfficeMode", 1u);
                     else
                         OfficeMode = (int)Utility.RegistrySoftwareKeyRead(Microsoft.Win32.RegistryHive.LocalMachine, @"\OEM\GamingCenter\MyFan3", "OfficeMode", 2u);
@@ -519,23 +519,23 @@ namespace GamingCenter
         void LoadFanDefault()
         {
             int DefaultMode = GetDefaultMode();
-            if (DefaultMode == 0)
+            if (DefaultMode == (int)MainWindow.fanMode_t.Gaming)
             {
-                g_FanMode = 1;
+                g_FanMode = (int)MainWindow.fanMode_t.Office;
             }
-            else if (DefaultMode == 1)
+            else if (DefaultMode == (int)MainWindow.fanMode_t.Office)
             {
-                g_FanMode = 0;
+                g_FanMode = (int)MainWindow.fanMode_t.Gaming;
             }
-            g_FanOfficeMode = 2;
-            g_FanOfficeAdvancedMode = 2;
+            g_FanOfficeMode = (int)MainWindow.officeMode_t.PerfEnhanced;
+            g_FanOfficeAdvancedMode = (int)MainWindow.officeMode_t.PerfEnhanced;
             // The default curve is levels 1 to 5, the same fixed curve that Office Basic applies.
             g_FanLeveTem1 = 1;
             g_FanLeveTem2 = 2;
             g_FanLeveTem3 = 3;
             g_FanLeveTem4 = 4;
             g_FanLeveTem5 = 5;
-            g_FanTurboMode = 2;
+            g_FanTurboMode = (int)MainWindow.turboMode_t.Recommended;
             FanEnhanced = 0;
             // Auto-save starts enabled, except for customize target 9. That target also starts in
             // office Basic.
@@ -543,9 +543,9 @@ namespace GamingCenter
 
             // Customize special: heavy
             if (MainWindow.instance.CustomizeTarget == (int)MainWindow.CUSTOMIZE.BRABEVIA)
-                g_FanOfficeMode = 1;
+                g_FanOfficeMode = (int)MainWindow.officeMode_t.Basic;
 
-            if (MainWindow.instance.CustomizeTarget == 9)
+            if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)
             {
                 FanModeAutoSave = (int)MainWindow.modeAutoSave_t.Disable;
                 g_FanOfficeMode = (int)MainWindow.officeMode_t.Basic;
@@ -1001,16 +1001,16 @@ namespace GamingCenter
             // A value outside 1..4 leaves the radio buttons unchanged.
             switch (g_FanTurboMode)
             {
-                case 1:
+                case (int)MainWindow.turboMode_t.LowSpeed:
                     RBtn_TurboMode1.IsChecked = true;
                     break;
-                case 2:
+                case (int)MainWindow.turboMode_t.Recommended:
                     RBtn_TurboMode2.IsChecked = true;
                     break;
-                case 3:
+                case (int)MainWindow.turboMode_t.Aggressive:
                     RBtn_TurboMode3.IsChecked = true;
                     break;
-                case 4:
+                case (int)MainWindow.turboMode_t.FullSpeed:
                     RBtn_TurboMode4.IsChecked = true;
                     break;
                 default:

@@ -88,7 +88,7 @@ namespace GamingCenter
             }
 
             // This target hides the keyboard row regardless of hardware support.
-            if (MainWindow.instance.CustomizeTarget == 9)//customized chassis
+            if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)//customized chassis
             {
                 this.grid_KBL.Visibility = System.Windows.Visibility.Collapsed;
             }
@@ -118,7 +118,7 @@ namespace GamingCenter
             switch (RegLang)//register
             {
                 case 0:
-                    if (MainWindow.instance.CustomizeTarget == 9)//customized chassis
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)//customized chassis
                     {
                         dict.Source = new Uri("..\\Language\\en-US-BRATEVEL.xaml", UriKind.Relative);
                     }
@@ -141,7 +141,7 @@ namespace GamingCenter
                     cultureName = "zh-TW";
                     break;
                 case 4:
-                    if (MainWindow.instance.CustomizeTarget == 9)//customized chassis
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)//customized chassis
                     {
                         dict.Source = new Uri("..\\Language\\de-DE-BRATEVEL.xaml", UriKind.Relative);
                     }
@@ -160,7 +160,7 @@ namespace GamingCenter
                     cultureName = "ko-KR";
                     break;
                 case 7:
-                    if (MainWindow.instance.CustomizeTarget == 12)
+                    if (MainWindow.instance.CustomizeTarget == Customize.DNS)
                     {
                         dict.Source = new Uri("..\\Language\\ru-RU-DNS.xaml", UriKind.Relative);
                     }
@@ -171,7 +171,7 @@ namespace GamingCenter
                     cultureName = "ru-RU";
                     break;
                 case 8:
-                    if (MainWindow.instance.CustomizeTarget == 11)
+                    if (MainWindow.instance.CustomizeTarget == Customize.SOLRELOR)
                     {
                         dict.Source = new Uri("..\\Language\\ja-JP-SOLRELOR.xaml", UriKind.Relative);
                     }
@@ -193,7 +193,7 @@ namespace GamingCenter
             
             // For this target, entries read from the registry are loaded into the chosen
             // dictionary before it is merged.
-            if (MainWindow.instance.CustomizeTarget == 16)//load language file from registry
+            if (MainWindow.instance.CustomizeTarget == Customize.Intel)//load language file from registry
             {
                 Utility.LoadLanguageFromRegistry(cultureName, ref dict, "GamingCenter");
             }
@@ -1216,7 +1216,7 @@ namespace GamingCenter
             {
                 case 0:
 
-                    if (MainWindow.instance.CustomizeTarget == 9)//customized chassis
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)//customized chassis
                         spDisplayPerf.MinWidth = 670;
                     else
                         spDisplayPerf.MinWidth = 670;//en-US
@@ -1233,7 +1233,7 @@ namespace GamingCenter
                     break;
                 case 4:
 
-                    if (MainWindow.instance.CustomizeTarget == 9)//customized chassis
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)//customized chassis
                         spDisplayPerf.MinWidth = 670;
                     else
                         spDisplayPerf.MinWidth = 670;//de-DE
@@ -1247,7 +1247,7 @@ namespace GamingCenter
                     break;
                 case 7:
 
-                    if (MainWindow.instance.CustomizeTarget == 12)
+                    if (MainWindow.instance.CustomizeTarget == Customize.DNS)
                         spDisplayPerf.MinWidth = 730;
                     else
                         spDisplayPerf.MinWidth = 730;//ru-RU
@@ -1255,7 +1255,7 @@ namespace GamingCenter
                     break;
                 case 8:
 
-                    if (MainWindow.instance.CustomizeTarget == 11)
+                    if (MainWindow.instance.CustomizeTarget == Customize.SOLRELOR)
                         spDisplayPerf.MinWidth = 670;
                     else
                         spDisplayPerf.MinWidth = 670;//ja-JP

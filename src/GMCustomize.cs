@@ -141,7 +141,7 @@ namespace GamingCenter
         public void SetSTDLayout(Window window)
         {
             SetCustomizeImage(window);
-            if (MainWindow.instance.AppType == 2)
+            if (MainWindow.instance.AppType == AppType.COML)
             {
                 SetCOML_Layout();
             }
@@ -156,7 +156,7 @@ namespace GamingCenter
         {
             SetCustomizeImage(window);
             SetVelbelioStringLayout();
-            if (MainWindow.instance.AppType == 2)
+            if (MainWindow.instance.AppType == AppType.COML)
             {
                 SetCOML_Layout();
             }
@@ -171,7 +171,7 @@ namespace GamingCenter
         {
             try
             {
-                if (MainWindow.instance.CustomizeTarget == 4)
+                if (MainWindow.instance.CustomizeTarget == Customize.Welvolin_COML)
                 {
                     MainWindow.instance.text_logo_Daltania.Text = (string)MainWindow.instance.FindResource("strDaltaniaZ2LogoTitle");
                 }
@@ -190,7 +190,7 @@ namespace GamingCenter
         {
             SetCustomizeImage(window);
             SetCustomizeLayout();
-            if (MainWindow.instance.AppType == 2)
+            if (MainWindow.instance.AppType == AppType.COML)
             {
                 SetCOML_Layout();
             }
@@ -472,7 +472,7 @@ namespace GamingCenter
 
             switch (MainWindow.instance.CustomizeTarget)
             {
-                case 3:
+                case Customize.Zenvalio:
                     if(MainWindow.instance.cMyKBBL.control_RGBKB.IsEnabled)
                         MainWindow.instance.cMyKBBL.control_RGBKB.text_WelcomeMode.Text = (string)MainWindow.instance.cMyKBBL.control_RGBKB.FindResource("strIxridexWelcomeMode");
                     MainWindow.instance.cComputerMonitorPage.text_DiskDetail.Visibility = Visibility.Hidden;
@@ -482,7 +482,7 @@ namespace GamingCenter
                     MainWindow.instance.img_Banner.Height = 91;
                     MainWindow.instance.pageTransitionControl1.TransitionType = WpfPageTransitions.PageTransitionType.SlideLeftAndFadeIn;
                     break;
-                case 15:
+                case Customize.solsanor:
                     MainWindow.instance.pageTransitionControl1.TransitionType = WpfPageTransitions.PageTransitionType.SlideLeftAndFadeIn;
                     break;
                 default:

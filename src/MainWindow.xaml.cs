@@ -370,7 +370,7 @@ namespace GamingCenter
             switch (LanguageType)
             {
                 case 0:
-                    Dictionary.Source = new Uri(CustomizeTarget == 9 ? @"..\Language\en-US-BRATEVEL.xaml" : @"..\Language\en-US.xaml", UriKind.Relative);
+                    Dictionary.Source = new Uri(CustomizeTarget == Customize.BRATEVEL ? @"..\Language\en-US-BRATEVEL.xaml" : @"..\Language\en-US.xaml", UriKind.Relative);
                     Language = "en-US";
                     break;
                 case 1:
@@ -386,7 +386,7 @@ namespace GamingCenter
                     Language = "zh-TW";
                     break;
                 case 4:
-                    Dictionary.Source = new Uri(CustomizeTarget == 9 ? @"..\Language\de-DE-BRATEVEL.xaml" : @"..\Language\de-DE.xaml", UriKind.Relative);
+                    Dictionary.Source = new Uri(CustomizeTarget == Customize.BRATEVEL ? @"..\Language\de-DE-BRATEVEL.xaml" : @"..\Language\de-DE.xaml", UriKind.Relative);
                     Language = "de-DE";
                     break;
                 case 5:
@@ -398,11 +398,11 @@ namespace GamingCenter
                     Language = "ko-KR";
                     break;
                 case 7:
-                    Dictionary.Source = new Uri(CustomizeTarget == 12 ? @"..\Language\ru-RU-DNS.xaml" : @"..\Language\ru-RU.xaml", UriKind.Relative);
+                    Dictionary.Source = new Uri(CustomizeTarget == Customize.DNS ? @"..\Language\ru-RU-DNS.xaml" : @"..\Language\ru-RU.xaml", UriKind.Relative);
                     Language = "ru-RU";
                     break;
                 case 8:
-                    Dictionary.Source = new Uri(CustomizeTarget == 11 ? @"..\Language\ja-JP-SOLRELOR.xaml" : @"..\Language\ja-JP.xaml", UriKind.Relative);
+                    Dictionary.Source = new Uri(CustomizeTarget == Customize.SOLRELOR ? @"..\Language\ja-JP-SOLRELOR.xaml" : @"..\Language\ja-JP.xaml", UriKind.Relative);
                     Language = "ja-JP";
                     break;
                 case 9:
@@ -415,7 +415,7 @@ namespace GamingCenter
                     break;
             }
 
-            if (CustomizeTarget == 16)
+            if (CustomizeTarget == Customize.Intel)
             {
                 Utility.LoadLanguageFromRegistry(Language, ref Dictionary, "GamingCenter");
             }

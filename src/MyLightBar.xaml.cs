@@ -608,7 +608,7 @@ namespace GamingCenter
             {
                 case 0:
                     sys_id = MainWindow.instance.CustomizeTarget;
-                    if (sys_id == 9)
+                    if (sys_id == Customize.BRATEVEL)
                         dict.Source = new Uri("..\\Language\\en-US-BRATEVEL.xaml", UriKind.Relative);
                     else
                         dict.Source = new Uri("..\\Language\\en-US.xaml", UriKind.Relative);
@@ -637,7 +637,7 @@ namespace GamingCenter
                     break;
                 case 4:
                     sys_id = MainWindow.instance.CustomizeTarget;
-                    if (sys_id == 9)
+                    if (sys_id == Customize.BRATEVEL)
                         dict.Source = new Uri("..\\Language\\de-DE-BRATEVEL.xaml", UriKind.Relative);
                     else
                         dict.Source = new Uri("..\\Language\\de-DE.xaml", UriKind.Relative);
@@ -660,7 +660,7 @@ namespace GamingCenter
                     break;
                 case 7:
                     sys_id = MainWindow.instance.CustomizeTarget;
-                    if (sys_id == 12)
+                    if (sys_id == Customize.DNS)
                         dict.Source = new Uri("..\\Language\\ru-RU-DNS.xaml", UriKind.Relative);
                     else
                         dict.Source = new Uri("..\\Language\\ru-RU.xaml", UriKind.Relative);
@@ -671,7 +671,7 @@ namespace GamingCenter
                     break;
                 case 8:
                     sys_id = MainWindow.instance.CustomizeTarget;
-                    if (sys_id == 11)
+                    if (sys_id == Customize.SOLRELOR)
                         dict.Source = new Uri("..\\Language\\ja-JP-SOLRELOR.xaml", UriKind.Relative);
                     else
                         dict.Source = new Uri("..\\Language\\ja-JP.xaml", UriKind.Relative);
@@ -695,7 +695,7 @@ namespace GamingCenter
             }
             // For CustomizeTarget 16, dict is passed by ref to Utility.LoadLanguageFromRegistry
             // with the chosen locale before it is merged.
-            if (MainWindow.instance.CustomizeTarget == 16)
+            if (MainWindow.instance.CustomizeTarget == Customize.Intel)
                 Utility.LoadLanguageFromRegistry(locale, ref dict, "GamingCenter");
             this.Resources.MergedDictionaries.Add(dict);
             // Redraws tab colours and sliders with whatever levels the fields hold at the time.

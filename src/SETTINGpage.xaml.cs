@@ -63,7 +63,7 @@ namespace GamingCenter
             switch (LanguageType)
             {
                 case 0:
-                    if (MainWindow.instance.CustomizeTarget == 9)
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)
                     {
                         Dictionary.Source = new Uri(@"..\Language\en-US-BRATEVEL.xaml", UriKind.Relative);
                     }
@@ -108,7 +108,7 @@ namespace GamingCenter
                     text_DisplaySettingInfo.FontSize = 14;
                     break;
                 case 4:
-                    if (MainWindow.instance.CustomizeTarget == 9)
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)
                     {
                         Dictionary.Source = new Uri(@"..\Language\de-DE-BRATEVEL.xaml", UriKind.Relative);
                     }
@@ -145,7 +145,7 @@ namespace GamingCenter
                     text_DisplaySettingInfo.FontSize = 12;
                     break;
                 case 7:
-                    if (MainWindow.instance.CustomizeTarget == 12)
+                    if (MainWindow.instance.CustomizeTarget == Customize.DNS)
                     {
                         Dictionary.Source = new Uri(@"..\Language\ru-RU-DNS.xaml", UriKind.Relative);
                     }
@@ -161,7 +161,7 @@ namespace GamingCenter
                     text_DisplaySettingInfo.FontSize = 12;
                     break;
                 case 8:
-                    if (MainWindow.instance.CustomizeTarget == 11)
+                    if (MainWindow.instance.CustomizeTarget == Customize.SOLRELOR)
                     {
                         Dictionary.Source = new Uri(@"..\Language\ja-JP-SOLRELOR.xaml", UriKind.Relative);
                     }
@@ -201,7 +201,7 @@ namespace GamingCenter
             // For CustomizeTarget 16, the culture tag chosen above and the dictionary are handed
             // to Utility.LoadLanguageFromRegistry by ref before merging. Whatever it leaves in the
             // dictionary is what gets merged.
-            if (MainWindow.instance.CustomizeTarget == 16)
+            if (MainWindow.instance.CustomizeTarget == Customize.Intel)
             {
                 Utility.LoadLanguageFromRegistry(Language, ref Dictionary, "GamingCenter");
             }
@@ -424,7 +424,7 @@ namespace GamingCenter
             switch (g_selectedIndex)
             {
                 case 0:
-                    if (MainWindow.instance.CustomizeTarget == 9)
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)
                     {
                         Dictionary.Source = new Uri(@"..\Language\en-US-BRATEVEL.xaml", UriKind.Relative);
                     }
@@ -463,7 +463,7 @@ namespace GamingCenter
                     text_DisplaySettingInfo.FontSize = 14;
                     break;
                 case 4:
-                    if (MainWindow.instance.CustomizeTarget == 9)
+                    if (MainWindow.instance.CustomizeTarget == Customize.BRATEVEL)
                     {
 
                         Dictionary.Source = new Uri(@"..\Language\de-DE-BRATEVEL.xaml", UriKind.Relative);
@@ -496,7 +496,7 @@ namespace GamingCenter
                     text_DisplaySettingInfo.FontSize = 12;
                     break;
                 case 7:
-                    if (MainWindow.instance.CustomizeTarget == 12)
+                    if (MainWindow.instance.CustomizeTarget == Customize.DNS)
                     {
                         Dictionary.Source = new Uri(@"..\Language\ru-RU-DNS.xaml", UriKind.Relative);
                     }
@@ -511,7 +511,7 @@ namespace GamingCenter
                     text_DisplaySettingInfo.FontSize = 12;
                     break;
                 case 8:
-                    if (MainWindow.instance.CustomizeTarget == 11)
+                    if (MainWindow.instance.CustomizeTarget == Customize.SOLRELOR)
                     {
                         Dictionary.Source = new Uri(@"..\Language\ja-JP-SOLRELOR.xaml", UriKind.Relative);
                     }
@@ -536,7 +536,7 @@ namespace GamingCenter
             }
 
             // Same CustomizeTarget 16 step as at load, using the newly selected culture tag.
-            if (MainWindow.instance.CustomizeTarget == 16)
+            if (MainWindow.instance.CustomizeTarget == Customize.Intel)
             {
                 Utility.LoadLanguageFromRegistry(Language, ref Dictionary, "GamingCenter");
             }
