@@ -654,7 +654,7 @@ namespace GamingCenter
         {
             MainWindow.instance.RecMaskBG.Visibility= System.Windows.Visibility.Hidden;
             if (MainWindow.instance.SupportAnimation == 1)
-                WindowCloseAnimation3(this);
+                WindowCloseAnimation(this);
             else
                 this.Close();
         }
@@ -663,12 +663,9 @@ namespace GamingCenter
         /// Fades opacity from 1 to 0 over 0.6 s. The window is closed from the Completed handler,
         /// so it stays open, though fully transparent at the end, until the animation finishes.
         /// </summary>
-        private void WindowCloseAnimation3(Window window)
+        private void WindowCloseAnimation(Window window)
         {
             DoubleAnimation myDoubleAnimation = new DoubleAnimation();
-            DoubleAnimation myDoubleAnimationY = new DoubleAnimation();
-
-            myDoubleAnimation = new DoubleAnimation();
             myDoubleAnimation.From = 1.0;
             myDoubleAnimation.To = 0;
             myDoubleAnimation.Duration = new Duration(TimeSpan.Parse("0:0:0.6"));

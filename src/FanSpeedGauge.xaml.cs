@@ -67,8 +67,6 @@ namespace GamingCenter
         private static object CoerceValue(DependencyObject element, object value)
         {
             double newValue = (double)value;
-
-            FanSpeedGauge fanSpeedGauge = (FanSpeedGauge)element;
             newValue = Math.Max(MinValue, Math.Min(MaxValue, newValue));
             return newValue;
         }

@@ -53,12 +53,12 @@ namespace GamingCenter
         {
             MainWindow.instance.RecMaskBG.Visibility = System.Windows.Visibility.Hidden;
             if (MainWindow.instance.SupportAnimation == 1)
-                WindowCloseAnimation3(this);
+                WindowCloseAnimation(this);
             else
                 this.Close();
         }
 
-        private void WindowCloseAnimation3(Window window)
+        private void WindowCloseAnimation(Window window)
         {
             DoubleAnimation myDoubleAnimation = new DoubleAnimation();
             myDoubleAnimation.From = 1.0;

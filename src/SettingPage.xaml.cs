@@ -547,7 +547,7 @@ namespace GamingCenter
             this.Resources.MergedDictionaries.Add(Dictionary);
         }
 
-        private void WindowcloseAnimation4(Window window)
+        private void WindowCloseAnimation(Window window)
         {
             // Shrinks the window height to 0 and closes it when the animation completes.
             DoubleAnimation heightAnimation = new DoubleAnimation();
