@@ -60,7 +60,7 @@ namespace GamingCenter
         /// Starts at Balanced until LoadActivePowerScheme reads the scheme Windows has active.
         /// Every mouse handler and PowerPlan_Layout read it.
         /// </summary>
-        private int PowerOption = 3;//Gaming=1, High=2, Balanced=3, Saving=4;
+        private int PowerOption = PowerPlan.Balance;//Gaming=1, High=2, Balanced=3, Saving=4;
         private System.Guid High;
         private System.Guid Balanced;
         private System.Guid Saving;
@@ -807,15 +807,15 @@ namespace GamingCenter
                 activeGuid = Balanced;
             }
             if (activeGuid == GamingMode) //Gaming Mode"
-                PowerOption = 1;
+                PowerOption = PowerPlan.Gaming;
             else if (activeGuid == High) //High Performance
-                PowerOption = 2;
+                PowerOption = PowerPlan.High;
             else if (activeGuid == Balanced) //Balanced
-                PowerOption = 3;
+                PowerOption = PowerPlan.Balance;
             else if (activeGuid == Saving) //Power Saver
-                PowerOption = 4;
+                PowerOption = PowerPlan.Saving;
             else //Default, use Balanced Mode
-                PowerOption = 3;
+                PowerOption = PowerPlan.Balance;
             Utility.ComputerMonitorLog("Active power scheme: " + Mysetting.ReadPowerOptionName(activeGuid) + ", " + activeGuid.ToString());
             PowerPlan_Layout(PowerOption);
         }
@@ -1305,7 +1305,7 @@ namespace GamingCenter
         private void btnGaming_Click(object sender, RoutedEventArgs e)
         {
             Utility.ComputerMonitorLog("[btnGaming_Click]");
-            this.SetPerfMode(1);
+            this.SetPerfMode(PowerPlan.Gaming);
         }
 
         /// <summary>
@@ -1316,7 +1316,7 @@ namespace GamingCenter
         /// </summary>
         private void btnGaming_PreviewMouseUp(object sender, MouseButtonEventArgs e)
         {
-            if (PowerOption == 1) //Gaming Mode
+            if (PowerOption == PowerPlan.Gaming) //Gaming Mode
             {
                 // The selected button uses the f-series images and colours, and the others use the
                 // n or h series. The names come from MainWindow.instance.GmCustomize and are
@@ -1328,7 +1328,7 @@ namespace GamingCenter
 
         private void btnGaming_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            if (PowerOption == 1) //Gaming Mode
+            if (PowerOption == PowerPlan.Gaming) //Gaming Mode
             {
                 img_Gaming.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_ff, UriKind.Relative));
                 text_Gaming.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_f));
@@ -1342,7 +1342,7 @@ namespace GamingCenter
 
         private void btnGaming_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            if (PowerOption == 1) //Gaming Mode
+            if (PowerOption == PowerPlan.Gaming) //Gaming Mode
             {
                 img_Gaming.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_fh, UriKind.Relative));
                 text_Gaming.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_fh));
@@ -1356,7 +1356,7 @@ namespace GamingCenter
 
         private void btnGaming_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            if (PowerOption == 1) //Gaming Mode
+            if (PowerOption == PowerPlan.Gaming) //Gaming Mode
             {
                 img_Gaming.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_f, UriKind.Relative));
                 text_Gaming.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_f));
@@ -1371,12 +1371,12 @@ namespace GamingCenter
         private void btnHiPerformance_Click(object sender, RoutedEventArgs e)
         {
             Utility.ComputerMonitorLog("[btnHiPerformance_Click]");
-            this.SetPerfMode(2);
+            this.SetPerfMode(PowerPlan.High);
         }
 
         private void btnHiPerformance_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            if (PowerOption == 2) //High
+            if (PowerOption == PowerPlan.High) //High
             {
                 img_HiPerf.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_ff, UriKind.Relative));
                 text_HiPerf.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_f));
@@ -1390,7 +1390,7 @@ namespace GamingCenter
 
         private void btnHiPerformance_PreviewMouseUp(object sender, MouseButtonEventArgs e)
         {
-            if (PowerOption == 2) //High
+            if (PowerOption == PowerPlan.High) //High
             {
                 img_HiPerf.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_fh, UriKind.Relative));
                 text_HiPerf.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_fh));
@@ -1399,7 +1399,7 @@ namespace GamingCenter
 
         private void btnHiPerformance_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            if (PowerOption == 2) //High
+            if (PowerOption == PowerPlan.High) //High
             {
                 img_HiPerf.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_fh, UriKind.Relative));
                 text_HiPerf.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_fh));
@@ -1413,7 +1413,7 @@ namespace GamingCenter
 
         private void btnHiPerformance_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            if (PowerOption == 2) //High
+            if (PowerOption == PowerPlan.High) //High
             {
                 img_HiPerf.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_f, UriKind.Relative));
                 text_HiPerf.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_f));
@@ -1428,12 +1428,12 @@ namespace GamingCenter
         private void btnBalanced_Click(object sender, RoutedEventArgs e)
         {
             Utility.ComputerMonitorLog("[btnBalanced_Click]");
-            this.SetPerfMode(3);
+            this.SetPerfMode(PowerPlan.Balance);
         }
 
         private void btnBalanced_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            if (PowerOption == 3) //Balance
+            if (PowerOption == PowerPlan.Balance) //Balance
             {
                 img_Balanced.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_ff, UriKind.Relative));
                 text_Balanced.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_f));
@@ -1447,7 +1447,7 @@ namespace GamingCenter
 
         private void btnBalanced_PreviewMouseUp(object sender, MouseButtonEventArgs e)
         {
-            if (PowerOption == 3) //Balance
+            if (PowerOption == PowerPlan.Balance) //Balance
             {
                 img_Balanced.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_fh, UriKind.Relative));
                 text_Balanced.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_fh));
@@ -1456,7 +1456,7 @@ namespace GamingCenter
 
         private void btnBalanced_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            if (PowerOption == 3) //Balance
+            if (PowerOption == PowerPlan.Balance) //Balance
             {
                 img_Balanced.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_fh, UriKind.Relative));
                 text_Balanced.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_fh));
@@ -1470,7 +1470,7 @@ namespace GamingCenter
 
         private void btnBalanced_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            if (PowerOption == 3) //Balance
+            if (PowerOption == PowerPlan.Balance) //Balance
             {
                 img_Balanced.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_f, UriKind.Relative));
                 text_Balanced.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_f));
@@ -1485,12 +1485,12 @@ namespace GamingCenter
         private void btnSaving_Click(object sender, RoutedEventArgs e)
         {
             Utility.ComputerMonitorLog("[btnSaving_Click]");
-            this.SetPerfMode(4);
+            this.SetPerfMode(PowerPlan.Saving);
         }
 
         private void btnSaving_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
-            if (PowerOption == 4) //Saving
+            if (PowerOption == PowerPlan.Saving) //Saving
             {
                 img_Saving.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_ff, UriKind.Relative));
                 text_Saving.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_f));
@@ -1504,7 +1504,7 @@ namespace GamingCenter
 
         private void btnSaving_PreviewMouseUp(object sender, MouseButtonEventArgs e)
         {
-            if (PowerOption == 4) //Saving
+            if (PowerOption == PowerPlan.Saving) //Saving
             {
                 img_Saving.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_fh, UriKind.Relative));
                 text_Saving.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_fh));
@@ -1513,7 +1513,7 @@ namespace GamingCenter
 
         private void btnSaving_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            if (PowerOption == 4) //Saving
+            if (PowerOption == PowerPlan.Saving) //Saving
             {
                 img_Saving.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_fh, UriKind.Relative));
                 text_Saving.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_fh));
@@ -1527,7 +1527,7 @@ namespace GamingCenter
 
         private void btnSaving_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            if (PowerOption == 4) //Saving
+            if (PowerOption == PowerPlan.Saving) //Saving
             {
                 img_Saving.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_f, UriKind.Relative));
                 text_Saving.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_f));
@@ -1549,16 +1549,16 @@ namespace GamingCenter
             PowerOption = poption;
             switch (PowerOption)
             {
-                case 1: // "Gaming Mode"
+                case PowerPlan.Gaming: // "Gaming Mode"
                     Mysetting.MyGamingActive(GamingMode);
                     break;
-                case 2: // "High"
+                case PowerPlan.High: // "High"
                     Mysetting.HighPerformanceActive(High);
                     break;
-                case 3: // "Balanced"
+                case PowerPlan.Balance: // "Balanced"
                     Mysetting.BalanceActive(Balanced);
                     break;
-                case 4: // "Saving"
+                case PowerPlan.Saving: // "Saving"
                     Mysetting.PowerSaverActive(Saving);
                     break;
             }
@@ -2276,7 +2276,7 @@ namespace GamingCenter
         {
             switch (PowerOption)
             {
-                case 1: // "Gaming Mode"
+                case PowerPlan.Gaming: // "Gaming Mode"
                     img_Gaming.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_f, UriKind.Relative));
                     text_Gaming.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_f));
                     img_HiPerf.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_n, UriKind.Relative));
@@ -2287,7 +2287,7 @@ namespace GamingCenter
                     text_Saving.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_n));
                     break;
 
-                case 2: // "High"
+                case PowerPlan.High: // "High"
                     img_Gaming.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_n, UriKind.Relative));
                     text_Gaming.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_n));
                     img_HiPerf.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_f, UriKind.Relative));
@@ -2298,7 +2298,7 @@ namespace GamingCenter
                     text_Saving.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_n));
                     break;
 
-                case 3: // "Balanced"
+                case PowerPlan.Balance: // "Balanced"
                     img_Gaming.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_n, UriKind.Relative));
                     text_Gaming.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_n));
                     img_HiPerf.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_n, UriKind.Relative));
@@ -2309,7 +2309,7 @@ namespace GamingCenter
                     text_Saving.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_n));
                     break;
 
-                case 4: // "Saving"
+                case PowerPlan.Saving: // "Saving"
                     img_Gaming.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_n, UriKind.Relative));
                     text_Gaming.Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(MainWindow.instance.GmCustomize.mode_font_color_n));
                     img_HiPerf.Source = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.btn_mode_n, UriKind.Relative));

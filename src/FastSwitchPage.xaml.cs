@@ -1051,7 +1051,7 @@ namespace GamingCenter
             #region computermonitor
             if (MainWindow.instance.cComputerMonitorPage != null)
             {
-                MainWindow.instance.cComputerMonitorPage.SetPerfMode(3);
+                MainWindow.instance.cComputerMonitorPage.SetPerfMode(PowerPlan.Balance);
             }
             else
             {
@@ -1106,7 +1106,7 @@ namespace GamingCenter
             #region computermonitor
             if (MainWindow.instance.cComputerMonitorPage != null)
             {
-                MainWindow.instance.cComputerMonitorPage.SetPerfMode(1);
+                MainWindow.instance.cComputerMonitorPage.SetPerfMode(PowerPlan.Gaming);
             }
             else
             {
