@@ -487,11 +487,11 @@ namespace GamingCenter
             else
             {
                 // -1 means no keyboard backlight, and the image is left unset.
-                if (MainWindow.instance.g_KBBLOnOff == -1)
+                if (MainWindow.instance.g_KBBLOnOff == MyDefine.status_disable)
                 {
                     return;
                 }
-                if (MainWindow.instance.g_KBBLOnOff == 1)
+                if (MainWindow.instance.g_KBBLOnOff == MyDefine.status_on)
                 {
                     imgKBL.Source = BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.toggleBarOn, UriKind.Relative));
                 }
@@ -561,7 +561,7 @@ namespace GamingCenter
             }
             else
             {
-                if (MainWindow.instance.g_LightBarOnOff == 1)
+                if (MainWindow.instance.g_LightBarOnOff == MyDefine.status_on)
                 {
                     imgLightBar.Source = BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.toggleBarOn, UriKind.Relative));
                 }
@@ -641,21 +641,21 @@ namespace GamingCenter
                 else
                 {
                     // -1 means no keyboard backlight, so the click does nothing.
-                    if (MainWindow.instance.g_KBBLOnOff == -1)
+                    if (MainWindow.instance.g_KBBLOnOff == MyDefine.status_disable)
                     {
                         return;
                     }
-                    if (MainWindow.instance.g_KBBLOnOff == 1)//turn keyboard off
+                    if (MainWindow.instance.g_KBBLOnOff == MyDefine.status_on)//turn keyboard off
                     {
                         Utility.FastSwitchLog("[imgKBL_MouseDown] RGB Keyboard OFF");
                         imgKBL.Source = BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.toggleBarOff, UriKind.Relative));
-                        MainWindow.instance.g_KBBLOnOff = 0;
+                        MainWindow.instance.g_KBBLOnOff = MyDefine.status_off;
                     }
                     else//turn keyboard on
                     {
                         Utility.FastSwitchLog("[imgKBL_MouseDown] RGB Keyboard ON");
                         imgKBL.Source = BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.toggleBarOn, UriKind.Relative));
-                        MainWindow.instance.g_KBBLOnOff = 1;
+                        MainWindow.instance.g_KBBLOnOff = MyDefine.status_on;
                     }
                     // Layout first, then the hardware state, using index 0 for the keyboard.
                     MainWindow.instance.Set_Light_OnOff_Layout(0, MainWindow.instance.g_KBBLOnOff);
@@ -671,7 +671,7 @@ namespace GamingCenter
             // shown again only when InitLightBar runs.
             if (MainWindow.instance.SupportRGBLB == 255)
             {
-                if (MainWindow.instance.g_LightBarOnOff == -1)
+                if (MainWindow.instance.g_LightBarOnOff == MyDefine.status_disable)
                 {
                     return;//don't change imgSource
                 }
@@ -686,20 +686,20 @@ namespace GamingCenter
             }
             else
             {
-                if (MainWindow.instance.g_LightBarOnOff == -1)
+                if (MainWindow.instance.g_LightBarOnOff == MyDefine.status_disable)
                 {
                     return;//don't change imgsource
                 }
                 else
                 {
-                    if (MainWindow.instance.g_LightBarOnOff == 1)//turn lightbar off
+                    if (MainWindow.instance.g_LightBarOnOff == MyDefine.status_on)//turn lightbar off
                     { 
-                        MainWindow.instance.g_LightBarOnOff = 0; 
+                        MainWindow.instance.g_LightBarOnOff = MyDefine.status_off; 
                         imgLightBar.Source = BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.toggleBarOff, UriKind.Relative)); 
                     }
                     else//turn lightbar on
                     { 
-                        MainWindow.instance.g_LightBarOnOff = 1; 
+                        MainWindow.instance.g_LightBarOnOff = MyDefine.status_on; 
                         imgLightBar.Source = BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.toggleBarOn, UriKind.Relative)); 
                     }
                     // Index 1 selects the light bar in both MainWindow calls.
@@ -1032,7 +1032,7 @@ namespace GamingCenter
                 {
                     // The gaming effect is switched off only while the backlight is on. With it
                     // off, the keyboard control is left alone.
-                    if (MainWindow.instance.cMyKBBL.control_RGBKB.IsEnabled && MainWindow.instance.g_KBBLOnOff == 1)
+                    if (MainWindow.instance.cMyKBBL.control_RGBKB.IsEnabled && MainWindow.instance.g_KBBLOnOff == MyDefine.status_on)
                     {
                         MainWindow.instance.cMyKBBL.control_RGBKB.EnableGamingMode(false);
                     }
@@ -1085,9 +1085,9 @@ namespace GamingCenter
                     {
                         // Only the value 0 triggers power-on here. A value of -1 (no backlight)
                         // skips it but still reaches EnableGamingMode(true).
-                        if (MainWindow.instance.g_KBBLOnOff == 0)
+                        if (MainWindow.instance.g_KBBLOnOff == MyDefine.status_off)
                         {
-                            MainWindow.instance.g_KBBLOnOff = 1;
+                            MainWindow.instance.g_KBBLOnOff = MyDefine.status_on;
                             imgKBL.Source = BitmapFrame.Create(new Uri(MainWindow.instance.GmCustomize.path + "\\logo\\" + MainWindow.instance.GmCustomize.toggleBarOn, UriKind.Relative));
                             MainWindow.instance.cMyKBBL.control_RGBKB.PowerOn(true, true);
                         }

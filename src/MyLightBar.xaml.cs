@@ -1302,7 +1302,7 @@ namespace GamingCenter
             {
                 // Turning breathing on is skipped while the bar is switched off; the off path has
                 // no such check, so breathing can always be turned off.
-                if (MainWindow.instance.g_LightBarOnOff == 0)
+                if (MainWindow.instance.g_LightBarOnOff == MyDefine.status_off)
                 {
                     return;
                 }
